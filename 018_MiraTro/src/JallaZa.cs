@@ -1,0 +1,16 @@
+namespace MiraTro
+{
+    /// <summary>
+    /// Simple log severity enum.
+    /// </summary>
+    public enum JallaZa
+    {
+        /// <summary>
+        /// Members take 0 to 3 in declared order, so reordering changes their numeric values.
+        /// </summary>
+        Error,
+        Warn,
+        Info,
+        Debug
+    }
+}
