@@ -25,7 +25,7 @@ namespace Program.Tests
         public void WithoutTheInstallPathDeletesNothing()
         {
             string run = Runner.NewRunDir();
-            Directory.CreateDirectory(Path.Combine(run, "registry"));
+            Runner.SetRegistry(run, @"Software\ralmeno\NorreZo5");
             string data = Path.Combine(run, "install", "data");
             Directory.CreateDirectory(data);
             File.WriteAllText(Path.Combine(data, "AdvancedConfiguration.xml"), "x");

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Program.Tests
 {
@@ -25,10 +27,42 @@ namespace Program.Tests
             return dir;
         }
 
-        /// <summary>Runs out/&lt;exe&gt; with the arguments and no input; returns the exit code, stdout in output, stderr in LastError.</summary>
+        /// <summary>The folder of a registry key in the run's Mono registry (HKLM), as Mono keeps it: lower case.</summary>
+        public static string RegistryKey(string runDir, string key)
+        {
+            return Path.Combine(runDir, "registry", "LocalMachine", key.ToLowerInvariant().Replace('\\', '/'));
+        }
+
+        /// <summary>Writes string values of an HKLM key into the run's registry before a run (the seed keeps them).</summary>
+        public static void SetRegistry(string runDir, string key, params string[] nameValues)
+        {
+            var values = new XElement("values");
+            for (int i = 0; i + 1 < nameValues.Length; i += 2)
+                values.Add(new XElement("value", new XAttribute("name", nameValues[i]), new XAttribute("type", "string"), nameValues[i + 1]));
+            Directory.CreateDirectory(RegistryKey(runDir, key));
+            values.Save(Path.Combine(RegistryKey(runDir, key), "values.xml"));
+        }
+
+        /// <summary>A string value of an HKLM key in the run's registry, or null.</summary>
+        public static string GetRegistry(string runDir, string key, string name)
+        {
+            string file = Path.Combine(RegistryKey(runDir, key), "values.xml");
+            if (!File.Exists(file)) return null;
+            return XDocument.Load(file).Root.Elements("value").Where(v => (string)v.Attribute("name") == name).Select(v => v.Value).FirstOrDefault();
+        }
+
+        /// <summary>The text of every event log entry the run wrote.</summary>
+        public static string EventLog(string runDir)
+        {
+            string dir = Path.Combine(runDir, "eventlog");
+            if (!Directory.Exists(dir)) return "";
+            return string.Join("\n", Directory.GetFiles(dir, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)).Replace("\0", "");
+        }
+
+        /// <summary>Runs out/&lt;exe&gt; (or the exe at a full path) with the arguments and no input; returns the exit code, stdout in output, stderr in LastError.</summary>
         public static int Run(string runDir, string exe, string args, out string output, params string[] env)
         {
-            var psi = new ProcessStartInfo("bash", "\"" + Root + "/stubs/run\" \"" + Root + "/out/" + exe + "\" " + args)
+            var psi = new ProcessStartInfo("bash", "\"" + Root + "/stubs/run\" \"" + Path.Combine(Root, "out", exe) + "\" " + args)
             {
                 WorkingDirectory = runDir,
                 UseShellExecute = false,

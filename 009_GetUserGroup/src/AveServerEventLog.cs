@@ -3,7 +3,7 @@ using System.Diagnostics;
 
 namespace GetUserGroup
 {
-    class AveServerEventLog
+    public class AveServerEventLog
     {
         private EventLog mLog;
 
