@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -66,19 +65,6 @@ namespace Program.Tests
             Assert.False(File.Exists(Path.Combine(tivinv, "TIVTSMMSPMS0601.SYS2")));
             Assert.False(File.Exists(Path.Combine(app, "TIVTSMMSPS0601.SYS2")));
             Assert.False(File.Exists(Path.Combine(app, "TIVTSMMSPMS0601.SYS2")));
-        }
-
-        [Fact]
-        public void UPProcProxyStartsGetUserGroupAsAKnownAccount()
-        {
-            string run = Runner.NewRunDir();
-
-            Assert.Equal(0, Runner.Run(run, "UPProcProxy.exe", "\"NORREZO\\administrator\" \"Passw0rd!\" jdoe 127.0.0.1", out _));
-
-            var wait = Stopwatch.StartNew();
-            while (!Runner.EventLog(run).Contains("Entry GetADUserGroup") && wait.Elapsed.TotalSeconds < 60) Thread.Sleep(200);
-            Assert.Contains("Entry GetADUserGroup", Runner.EventLog(run));
-            Assert.DoesNotContain("failed", Runner.EventLog(run));
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace AveAccountManager
 {
     internal class AveCheckUnNorreZoUser
     {
-        private static AveServerEventLog mLog;	// for event log
+        private static GetUserGroup.AveServerEventLog mLog;	// for event log
         private static string mFindDomain;      // which domain to start search
         private static string mFindUser;        // to find which user	
         private static string mServerName;      // NorreZo server name
@@ -45,7 +45,7 @@ namespace AveAccountManager
         // group type enum
         public enum ADGROUP_TYPE
         {
-            GLOBALSECURITY = -2147183646,
+            GLOBALSECURITY = -2147483646,
             /// <summary>
             /// Security group values are the distribution flag plus the high bit 0x80000000, so
             /// they are negative as int; e.g. 0x80000004 is -2147483644.
@@ -77,6 +77,56 @@ namespace AveAccountManager
         [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         static extern bool LookupAccountSid(string SystemName, byte[] bSid, StringBuilder Name,
 								ref int cbName, StringBuilder DomainName, ref int cbDomainName, ref SID_NAME_USE peUse);
+
+        /// <summary>
+        /// args: the domain to search (LDAP://domain) and the account name. Prints
+        /// &lt;AveCheckUnNorreZoUser found userName userDomain groupType accountFile/&gt; on stdout.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            mLog = new GetUserGroup.AveServerEventLog("RalmeNo");
+            mDoc = new XmlDocument();
+            mXmlReturn = mDoc.CreateElement("AveCheckUnNorreZoUser");
+            mDoc.AppendChild(mXmlReturn);
+            try
+            {
+                mFindDomain = args[0];
+                mFindUser = args[1];
+                mAveaccountFile = AveAccountFilePath;
+                mXmlReturn.SetAttribute("accountFile", mAveaccountFile);
+                sLdap = "LDAP://" + mFindDomain;
+                mSearcher = new DirectorySearcher(new DirectoryEntry(sLdap));
+                mSearcher.Filter = "(sAMAccountName=" + mFindUser + ")";
+                SearchResult result = mSearcher.FindOne();
+                mXmlReturn.SetAttribute("found", (result != null).ToString().ToLower());
+                if (result != null)
+                {
+                    mUserName = result.Properties["sAMAccountName"][0].ToString();
+                    // The account's domain is the first dc= part of its DN.
+                    foreach (string part in result.Path.Substring(sLdap.Length + 1).Split(','))
+                    {
+                        if (part.Trim().StartsWith("dc=", StringComparison.OrdinalIgnoreCase))
+                        {
+                            mUserDomain = part.Trim().Substring(3).ToUpper();
+                            break;
+                        }
+                    }
+                    mXmlReturn.SetAttribute("userName", mUserName);
+                    mXmlReturn.SetAttribute("userDomain", mUserDomain);
+                    if (result.Properties.Contains("groupType"))
+                    {
+                        mXmlReturn.SetAttribute("groupType", ((ADGROUP_TYPE)Convert.ToInt32(result.Properties["groupType"][0])).ToString());
+                    }
+                }
+                mLog.WriteLog("Find " + mFindUser + " in " + mFindDomain + ": " + mXmlReturn.OuterXml);
+            }
+            catch (Exception ex)
+            {
+                mXmlReturn.SetAttribute("error", ex.Message);
+                mLog.WriteLog("Error: " + ex.ToString(), System.Diagnostics.EventLogEntryType.Error);
+            }
+            Console.WriteLine(mDoc.OuterXml);
+        }
 
         // get AveAccount file full path
         private static string AveAccountFilePath
