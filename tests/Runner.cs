@@ -59,8 +59,8 @@ namespace Program.Tests
             return string.Join("\n", Directory.GetFiles(dir, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)).Replace("\0", "");
         }
 
-        /// <summary>Runs out/&lt;exe&gt; (or the exe at a full path) with the arguments and no input; returns the exit code, stdout in output, stderr in LastError.</summary>
-        public static int Run(string runDir, string exe, string args, out string output, params string[] env)
+        /// <summary>Starts out/&lt;exe&gt; (or the exe at a full path) with the arguments and no input, in the run folder.</summary>
+        public static Process Start(string runDir, string exe, string args, params string[] env)
         {
             var psi = new ProcessStartInfo("bash", "\"" + Root + "/stubs/run\" \"" + Path.Combine(Root, "out", exe) + "\" " + args)
             {
@@ -72,9 +72,16 @@ namespace Program.Tests
             };
             psi.EnvironmentVariables["RUN_DIR"] = runDir;
             for (int i = 0; i + 1 < env.Length; i += 2) psi.EnvironmentVariables[env[i]] = env[i + 1];
-            using (var p = Process.Start(psi))
+            var p = Process.Start(psi);
+            p.StandardInput.Close();
+            return p;
+        }
+
+        /// <summary>Runs the program to its end; returns the exit code, stdout in output, stderr in LastError.</summary>
+        public static int Run(string runDir, string exe, string args, out string output, params string[] env)
+        {
+            using (var p = Start(runDir, exe, args, env))
             {
-                p.StandardInput.Close();
                 var err = p.StandardError.ReadToEndAsync();
                 output = p.StandardOutput.ReadToEnd();
                 if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(exe + " " + args); }
@@ -82,6 +89,14 @@ namespace Program.Tests
                 LastError = err.Result;
                 return p.ExitCode;
             }
+        }
+
+        /// <summary>Waits up to a minute for the run's event log to hold the text (in any case: some logs lower it).</summary>
+        public static bool WaitForEventLog(string runDir, string text)
+        {
+            var wait = Stopwatch.StartNew();
+            while (!EventLog(runDir).ToLower().Contains(text.ToLower()) && wait.Elapsed.TotalSeconds < 60) System.Threading.Thread.Sleep(200);
+            return EventLog(runDir).ToLower().Contains(text.ToLower());
         }
 
         /// <summary>Runs a tool (certmgr, openssl ...) and fails the test when it fails.</summary>

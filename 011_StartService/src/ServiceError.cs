@@ -10,7 +10,7 @@ namespace StartService
 	public class ServiceError : System.Windows.Forms.Form
 	{
 		#region ---System-defined-code---
-		private ElbeTix.NorvaRio ErrorForm_BT_OK;
+		private ElbeTix.AveButton ErrorForm_BT_OK;
 		private System.Windows.Forms.Label lblHead;
 		private System.Windows.Forms.Label lblsupport;
 		private System.Windows.Forms.LinkLabel lnkDefalut;
@@ -18,7 +18,7 @@ namespace StartService
 		private System.Windows.Forms.Panel panel_Service;
 		private System.Windows.Forms.LinkLabel llbweb;
 		private System.Windows.Forms.LinkLabel llbmedia;
-		private ElbeTix.NorvaRio buttonClose;
+		private ElbeTix.AveButton buttonClose;
 		private System.Windows.Forms.LinkLabel llbSearch;
 		private System.Windows.Forms.LinkLabel llbauditor;
 		private string parms="";
@@ -150,8 +150,8 @@ namespace StartService
 			this.llbSearch = new System.Windows.Forms.LinkLabel();
 			this.llbweb = new System.Windows.Forms.LinkLabel();
 			this.llbmedia = new System.Windows.Forms.LinkLabel();
-			this.buttonClose = new ElbeTix.NorvaRio();
-			this.ErrorForm_BT_OK = new ElbeTix.NorvaRio();
+			this.buttonClose = new ElbeTix.AveButton();
+			this.ErrorForm_BT_OK = new ElbeTix.AveButton();
 			this.llbauditor = new System.Windows.Forms.LinkLabel();
 			this.panel_Service.SuspendLayout();
 			this.SuspendLayout();

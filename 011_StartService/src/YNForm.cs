@@ -42,8 +42,8 @@ namespace StartService
         /// </summary>
         CultureInfo culture;
 
-        private ElbeTix.NorvaRio YNForm_BT_OK;
-        private ElbeTix.NorvaRio YNForm_BT_NO;
+        private ElbeTix.AveButton YNForm_BT_OK;
+        private ElbeTix.AveButton YNForm_BT_NO;
 
 
 
@@ -82,8 +82,8 @@ namespace StartService
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(YNForm));
             this.YNForm_LB_ErrorMessage = new System.Windows.Forms.Label();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.YNForm_BT_NO = new ElbeTix.NorvaRio();
-            this.YNForm_BT_OK = new ElbeTix.NorvaRio();
+            this.YNForm_BT_NO = new ElbeTix.AveButton();
+            this.YNForm_BT_OK = new ElbeTix.AveButton();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
             // 

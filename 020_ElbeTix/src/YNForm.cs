@@ -18,9 +18,9 @@ namespace ElbeTix
         public static bool isNext = true;
         public static bool isCreate = false;
         private Point prevLeftClick;
-        private NorvaRio YNForm_BT_OK;
+        private AveButton YNForm_BT_OK;
         public System.Windows.Forms.Label YNForm_LB_ErrorMessage;
-        private NorvaRio YNForm_BT_NO;
+        private AveButton YNForm_BT_NO;
 		private System.ComponentModel.Container components;
         public static System.Resources.ResourceManager rm = null;
         private CultureInfo culture;
@@ -58,8 +58,8 @@ namespace ElbeTix
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(YNForm));
             this.YNForm_LB_ErrorMessage = new System.Windows.Forms.Label();
-            this.YNForm_BT_NO = new ElbeTix.NorvaRio();
-            this.YNForm_BT_OK = new ElbeTix.NorvaRio();
+            this.YNForm_BT_NO = new ElbeTix.AveButton();
+            this.YNForm_BT_OK = new ElbeTix.AveButton();
             this.SuspendLayout();
             // 
             // YNForm_LB_ErrorMessage
