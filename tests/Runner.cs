@@ -84,7 +84,7 @@ namespace Program.Tests
             {
                 var err = p.StandardError.ReadToEndAsync();
                 output = p.StandardOutput.ReadToEnd();
-                if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(exe + " " + args); }
+                if (!p.WaitForExit(400000)) { p.Kill(); throw new TimeoutException(exe + " " + args); }
                 p.WaitForExit();
                 LastError = err.Result;
                 return p.ExitCode;

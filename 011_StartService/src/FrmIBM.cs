@@ -525,7 +525,7 @@ namespace StartService
                 // Any exception from reading the settings, or from the lookups below, lands in the
                 // catch block. Load then carries on and the worker starts with whatever flags were
                 // set before the failure.
-                XmlElement xmlDoc = GetParameter.Readdocave(FrmMain.myLog);
+                XmlElement xmlDoc = (XmlElement)GetParameter.Readdocave(FrmMain.myLog);
                 XmlNodeList xmlnl_P = xmlDoc.GetElementsByTagName("Parameter");
 
                 // Only the first Parameter element is used. If there is none, the indexer yields
@@ -617,7 +617,7 @@ namespace StartService
             ynForm.YNForm_LB_ErrorMessage.Text = "Setup is running! Are you sure to exit?";
             ynForm.ShowDialog();
             ynForm.Dispose();
-            if (canclose)
+            if (FrmMain.canclose)
             {
                 Dispose();
             }

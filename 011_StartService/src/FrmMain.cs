@@ -8,6 +8,7 @@ using System.Threading;
 using System.Reflection;
 using ElbeTix;
 using AveTools;
+using restart_services;
 using System.Resources;
 using System.Globalization;
 
@@ -653,9 +654,8 @@ namespace StartService
             }
             catch (Exception err)
             {
-                // GetString with a null culture falls back to the current UI culture. The resource
-                // name itself contains a tab and the English text.
-                myLog.Error(log.GetString(("L0003\tBinder Service Error"), culture), err);
+                // GetString with a null culture falls back to the current UI culture.
+                myLog.Error(log.GetString("L0003", culture), err);
             
             }
         }

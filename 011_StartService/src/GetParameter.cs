@@ -7,6 +7,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;     // 数据加密命名空间
 using Microsoft.Win32;
+using restart_services;
+
 namespace StartService
 {
     /// <summary>
