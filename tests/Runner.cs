@@ -91,6 +91,14 @@ namespace Program.Tests
             }
         }
 
+        /// <summary>Shows a form of out/&lt;exe&gt; through tests/Driver and plays the steps on it; returns the exit code, what the steps printed in output.</summary>
+        public static int Drive(string runDir, string exe, string formType, out string output, params string[] steps)
+        {
+            string args = "\"" + Path.Combine(Root, "out", exe) + "\" " + formType;
+            foreach (string step in steps) args += " \"" + step + "\"";
+            return Run(runDir, Path.Combine(Root, "tests", "Driver", "bin", "Driver.exe"), args, out output);
+        }
+
         /// <summary>Waits up to a minute for the run's event log to hold the text (in any case: some logs lower it).</summary>
         public static bool WaitForEventLog(string runDir, string text)
         {

@@ -3,6 +3,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
+using ElbeTix;
+
 namespace ChangeDatabaseLocation
 {
     partial class ChangeDatabase
@@ -43,13 +45,13 @@ namespace ChangeDatabaseLocation
             this.label_data = new System.Windows.Forms.Label();
             this.label_control_service = new System.Windows.Forms.Label();
             this.fbDialog = new System.Windows.Forms.FolderBrowserDialog();
-            this.buttonClose = new ChangeDatabaseLocation.AveButton();
-            this.abtn_confirm = new ChangeDatabaseLocation.AveButton();
-            this.abtn_cancel = new ChangeDatabaseLocation.AveButton();
-            this.buttonMini = new ChangeDatabaseLocation.AveButton();
-            this.abtn_browser_report = new ChangeDatabaseLocation.AveButton();
-            this.abtn_browser_log = new ChangeDatabaseLocation.AveButton();
-            this.abtn_browser_data = new ChangeDatabaseLocation.AveButton();
+            this.buttonClose = new ElbeTix.AveButton();
+            this.abtn_confirm = new ElbeTix.AveButton();
+            this.abtn_cancel = new ElbeTix.AveButton();
+            this.buttonMini = new ElbeTix.AveButton();
+            this.abtn_browser_report = new ElbeTix.AveButton();
+            this.abtn_browser_log = new ElbeTix.AveButton();
+            this.abtn_browser_data = new ElbeTix.AveButton();
             this.SuspendLayout();
             // 
             // tb_report
