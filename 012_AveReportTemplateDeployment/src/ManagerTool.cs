@@ -1,4 +1,5 @@
 using System;
+using LogonUserW;
 using AveReportTemplateDeployment;
 using System.Xml;
 using System.Xml.XPath;

@@ -2,12 +2,56 @@ using System;
 using System.IO;
 using System.Runtime;
 using System.Security.Cryptography;
+using System.Text;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
+using Org.BouncyCastle.Crypto.Paddings;
+using Org.BouncyCastle.Crypto.Parameters;
 
 namespace LogonUserW
 {
     public class CyvaZa
     {
         public CyvaZa() { }
+
+        /// <summary>
+        /// The password text the product stores: DES (CBC, PKCS7) with the key and IV GetParameter.EncryptPassword
+        /// uses, over the UTF-8 bytes, as Base64.
+        /// </summary>
+        public string Encrypt(string text)
+        {
+            return Convert.ToBase64String(Des(true, new byte[8], new byte[8], Encoding.UTF8.GetBytes(text)));
+        }
+
+        /// <summary>
+        /// Reads back what Encrypt (and GetParameter.EncryptPassword) writes.
+        /// </summary>
+        public string Decrypt(string text)
+        {
+            return Encoding.UTF8.GetString(Des(false, new byte[8], new byte[8], Convert.FromBase64String(text)));
+        }
+
+        /// <summary>
+        /// Reads back what GetParameter.Encrypt(text, key) writes: hex digits of DES (CBC, PKCS7) with the key's ASCII
+        /// bytes as key and IV, over the text in the default encoding.
+        /// </summary>
+        public static string Decrypt(string text, string key)
+        {
+            byte[] data = new byte[text.Length / 2];
+            for (int i = 0; i < data.Length; i++)
+            {
+                data[i] = Convert.ToByte(text.Substring(i * 2, 2), 16);
+            }
+            byte[] keyBytes = Encoding.ASCII.GetBytes(key);
+            return Encoding.Default.GetString(Des(false, keyBytes, keyBytes, data));
+        }
+
+        private static byte[] Des(bool encrypt, byte[] key, byte[] iv, byte[] data)
+        {
+            PaddedBufferedBlockCipher cipher = new PaddedBufferedBlockCipher(new CbcBlockCipher(new DesEngine()), new Pkcs7Padding());
+            cipher.Init(encrypt, new ParametersWithIV(new KeyParameter(key), iv));
+            return cipher.DoFinal(data);
+        }
         
 		
         public CryptoStream Encryptor(Stream output, byte[] key, byte[] iv)
