@@ -4,11 +4,11 @@ using System.Net;
 using System.IO;
 using System.Diagnostics;
 using System.Web.Services.Protocols;
-using ElbeTix.ReportingServiceShrePointIntegrated;
+using AveReportTemplateDeployment.ReportingServiceShrePointIntegrated;
 
 namespace ElbeTix {
     public class DeployHelper2006 {
-        private readonly ElbeTix.ReportingServiceShrePointIntegrated.ReportingService2006 m_Rs = new ElbeTix.ReportingServiceShrePointIntegrated.ReportingService2006();
+        private readonly AveReportTemplateDeployment.ReportingServiceShrePointIntegrated.ReportingService2006 m_Rs = new AveReportTemplateDeployment.ReportingServiceShrePointIntegrated.ReportingService2006();
         #region for user define webservice url (ws-manager can use specifice url to connect webservice,neither using localhost
         private readonly System.Net.ICredentials m_DefaultCredentials = System.Net.CredentialCache.DefaultCredentials;
         private readonly System.Net.ICredentials m_NonDefaultCredentials;

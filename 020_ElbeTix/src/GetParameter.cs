@@ -177,43 +177,9 @@ namespace ElbeTix
         //用来加密password
         public static string EncryptPassword(string message)
         {
-            DESCryptoServiceProvider desProvider = new DESCryptoServiceProvider();
-
-            ICryptoTransform encryptor;
-
-            int i;
-            int nbBlock;
-            int nbRestant;
-            Byte[] pwd = new byte[65544];
-            Byte[] Key = { 0, 0, 0, 0, 0, 0, 0, 0 };
-            Byte[] IV = { 0, 0, 0, 0, 0, 0, 0, 0 };
-
-            encryptor = desProvider.CreateEncryptor(Key, IV);
-            ICryptoTransform decryptor = desProvider.CreateDecryptor(Key, IV);
-
-
-            try
-            {
-                int nbOut;
-                nbOut = System.Text.Encoding.UTF8.GetBytes(message, 0, message.Length, pwd, 0);
-                nbBlock = nbOut / 8;
-                nbRestant = nbOut % 8;
-
-                for (i = 0; i < nbBlock; i++)
-                {
-                    encryptor.TransformBlock(pwd, i * 8, 8, pwd, i * 8);
-                }
-
-                Byte[] bResult = encryptor.TransformFinalBlock(pwd, i * 8, nbRestant);
-                Array.Copy(bResult, 0, pwd, i * 8, bResult.Length);
-
-                return (Convert.ToBase64String(pwd, 0, (i * 8) + bResult.Length));
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-
+            // DES (CBC, PKCS7) with an all-zero key and IV over the UTF-8 bytes, as Base64. The framework's DES refuses
+            // that key as a weak key, so CyvaZa, which reads these values back, writes them.
+            return new LogonUserW.CyvaZa().Encrypt(message);
         }
 
         /// <summary>

@@ -11,6 +11,8 @@ using System.Web;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
+using LogonUserW;
+using ChangeDatabaseLocation;
 
 namespace ElbeTix
 {

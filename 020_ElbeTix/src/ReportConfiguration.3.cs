@@ -6,6 +6,7 @@ using System.Xml;
 using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
+using ChangeDatabaseLocation;
 
 namespace ElbeTix
 {
@@ -247,12 +248,12 @@ namespace ElbeTix
                                         // uses that value in place of the typed host.
                                         if (this.UsealiasnameDB.Checked)
                                         {
-                                            JobDBinstanceName = FenleTo.GetSQLAliasName(host, ServerInstallation.mylog);
+                                            JobDBinstanceName = AveSQL.GetSQLAliasName(host, ServerInstallation.mylog);
                                         }
                                         // A false result marks the config database as wrong, moves
                                         // focus to the database name and stops here, before any
                                         // file is changed.
-                                        if (FenleTo.SQLcheck(host, this.RCSQLDBName.Text, ServerInstallation.mylog))
+                                        if (AveSQL.SQLcheck(host, this.RCSQLDBName.Text, ServerInstallation.mylog))
                                         {
                                             this.panelSQLConfig_Pic_NorreZoRight.Visible = true;
                                             this.panelSQLConfig_Pic_NorreZoWrong.Visible = false;
@@ -297,9 +298,9 @@ namespace ElbeTix
                                         }
                                         if (this.UsealiasnameDB.Checked)
                                         {
-                                            JobDBinstanceName = FenleTo.GetSQLAliasName(host, domain, username, password, ServerInstallation.mylog);
+                                            JobDBinstanceName = AveSQL.GetSQLAliasName(host, domain, username, password, ServerInstallation.mylog);
                                         }
-                                        if (FenleTo.SQLcheck(host, this.RCSQLDBName.Text, domain, username, password, ServerInstallation.mylog))
+                                        if (AveSQL.SQLcheck(host, this.RCSQLDBName.Text, username, domain, password, ServerInstallation.mylog))
                                         {
                                             this.panelSQLConfig_Pic_NorreZoRight.Visible = true;
                                             this.panelSQLConfig_Pic_NorreZoWrong.Visible = false;
@@ -333,9 +334,9 @@ namespace ElbeTix
                                     {
                                         // The alias is resolved with the same SQL login that is
                                         // used for the check.
-                                        JobDBinstanceName = FenleTo.GetSQLAliasName(host, this.RCSQLDBUser.Text, this.RCSQLDBPassword.Text, ServerInstallation.mylog);
+                                        JobDBinstanceName = AveSQL.GetSQLAliasName(host, this.RCSQLDBUser.Text, this.RCSQLDBPassword.Text, ServerInstallation.mylog);
                                     }
-                                    if (FenleTo.SQLcheck(host, this.RCSQLDBName.Text, this.RCSQLDBUser.Text, this.RCSQLDBPassword.Text, ServerInstallation.mylog))
+                                    if (AveSQL.SQLcheck(host, this.RCSQLDBName.Text, this.RCSQLDBUser.Text, this.RCSQLDBPassword.Text, ServerInstallation.mylog))
                                     {
                                         this.panelSQLConfig_Pic_NorreZoRight.Visible = true;
                                         this.panelSQLConfig_Pic_NorreZoWrong.Visible = false;
@@ -403,11 +404,11 @@ namespace ElbeTix
                                         }
                                         if (this.UsealiasnameDBAudit.Checked)
                                         {
-                                            AuditDBinstanceName = FenleTo.GetSQLAliasName(host, ServerInstallation.mylog);
+                                            AuditDBinstanceName = AveSQL.GetSQLAliasName(host, ServerInstallation.mylog);
                                         }
                                         // A false result marks the warehouse database as wrong and
                                         // returns before any file is changed.
-                                        if (FenleTo.SQLcheck(host, this.RCSQLDBAuditName.Text, ServerInstallation.mylog))
+                                        if (AveSQL.SQLcheck(host, this.RCSQLDBAuditName.Text, ServerInstallation.mylog))
                                         {
                                             this.panelSQLConfig_Pic_AuditorRight.Visible = true;
                                             this.panelSQLConfig_Pic_AuditorWrong.Visible = false;
@@ -450,9 +451,9 @@ namespace ElbeTix
                                         }
                                         if (this.UsealiasnameDBAudit.Checked)
                                         {
-                                            AuditDBinstanceName = FenleTo.GetSQLAliasName(host, domain, username, password, ServerInstallation.mylog);
+                                            AuditDBinstanceName = AveSQL.GetSQLAliasName(host, domain, username, password, ServerInstallation.mylog);
                                         }
-                                        if (FenleTo.SQLcheck(host, this.RCSQLDBAuditName.Text, domain, username, password, ServerInstallation.mylog))
+                                        if (AveSQL.SQLcheck(host, this.RCSQLDBAuditName.Text, username, domain, password, ServerInstallation.mylog))
                                         {
                                             this.panelSQLConfig_Pic_AuditorRight.Visible = true;
                                             this.panelSQLConfig_Pic_AuditorWrong.Visible = false;
@@ -482,9 +483,9 @@ namespace ElbeTix
                                     }
                                     if (this.UsealiasnameDBAudit.Checked)
                                     {
-                                        AuditDBinstanceName = FenleTo.GetSQLAliasName(host, this.RCSQLDBAuditUser.Text, this.RCSQLDBAuditPassword.Text, ServerInstallation.mylog);
+                                        AuditDBinstanceName = AveSQL.GetSQLAliasName(host, this.RCSQLDBAuditUser.Text, this.RCSQLDBAuditPassword.Text, ServerInstallation.mylog);
                                     }
-                                    if (FenleTo.SQLcheck(host, this.RCSQLDBAuditName.Text, this.RCSQLDBAuditUser.Text, this.RCSQLDBAuditPassword.Text, ServerInstallation.mylog))
+                                    if (AveSQL.SQLcheck(host, this.RCSQLDBAuditName.Text, this.RCSQLDBAuditUser.Text, this.RCSQLDBAuditPassword.Text, ServerInstallation.mylog))
                                     {
                                         this.panelSQLConfig_Pic_AuditorRight.Visible = true;
                                         this.panelSQLConfig_Pic_AuditorWrong.Visible = false;
@@ -615,7 +616,7 @@ namespace ElbeTix
                                                         // when it contains a backslash after its first
                                                         // character. Otherwise the whole trimmed alias goes
                                                         // into the URL and instance= stays empty.
-                                                        if (this.JobDBinstanceName.Trim().LastIndexOf("\\") > 0 && this.JobDBinstanceName.Trim().LastIndexOf("\\") < this.JobDBinstanceName.Trim().Length)
+                                                        if (JobDBinstanceName.Trim().LastIndexOf("\\") > 0 && JobDBinstanceName.Trim().LastIndexOf("\\") < JobDBinstanceName.Trim().Length)
                                                         {
                                                             // value.Length > 2 means the existing line already
                                                             // has an '=' inside its value, as a URL containing
@@ -631,23 +632,23 @@ namespace ElbeTix
                                                                 // domain=CORP.
                                                                 if (this.RCSQLDBAuthentication.SelectedIndex == (int)SQLAuthenticationMode.Windows)
                                                                 {
-                                                                    if (this.JobDBinstanceName.IndexOf(":") != -1)
+                                                                    if (JobDBinstanceName.IndexOf(":") != -1)
                                                                     {
                                                                         if (!this.RCSQLDBUser.Enabled)
                                                                         {
-                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Substring(0, this.JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + this.JobDBinstanceName.Substring(this.JobDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Substring(0, JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + JobDBinstanceName.Substring(JobDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
                                                                         }
                                                                         else
-                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Substring(0, this.JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + this.JobDBinstanceName.Substring(this.JobDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBUser.Text.Substring(0, this.RCSQLDBUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Substring(0, JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + JobDBinstanceName.Substring(JobDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBUser.Text.Substring(0, this.RCSQLDBUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
                                                                     }
                                                                     else
                                                                     {
                                                                         if (!this.RCSQLDBUser.Enabled)
                                                                         {
-                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Substring(0, this.JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + this.JobDBinstanceName.Substring(this.JobDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Substring(0, JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + JobDBinstanceName.Substring(JobDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
                                                                         }
                                                                         else
-                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Substring(0, this.JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + this.JobDBinstanceName.Substring(this.JobDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBUser.Text.Substring(0, this.RCSQLDBUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Substring(0, JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + JobDBinstanceName.Substring(JobDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBUser.Text.Substring(0, this.RCSQLDBUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
                                                                     }
                                                                 }
                                                                 else
@@ -656,12 +657,12 @@ namespace ElbeTix
                                                                     // leaves the domain empty. The login name and
                                                                     // password go into the separate Username and
                                                                     // Password properties instead.
-                                                                    if (this.JobDBinstanceName.IndexOf(":") != -1)
+                                                                    if (JobDBinstanceName.IndexOf(":") != -1)
                                                                     {
-                                                                        line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Substring(0, this.JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + this.JobDBinstanceName.Substring(this.JobDBinstanceName.IndexOf("\\") + 1) + ";domain=";
+                                                                        line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Substring(0, JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + JobDBinstanceName.Substring(JobDBinstanceName.IndexOf("\\") + 1) + ";domain=";
                                                                     }
                                                                     else
-                                                                        line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Substring(0, this.JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + this.JobDBinstanceName.Substring(this.JobDBinstanceName.IndexOf("\\") + 1) + ";domain=";
+                                                                        line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Substring(0, JobDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=" + JobDBinstanceName.Substring(JobDBinstanceName.IndexOf("\\") + 1) + ";domain=";
                                                                 }
                                                             }
 
@@ -672,13 +673,13 @@ namespace ElbeTix
                                                             {
                                                                 if (!this.RCSQLDBUser.Enabled)
                                                                 {
-                                                                    line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=;domain=;integratedSecurity=true";
+                                                                    line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=;domain=;integratedSecurity=true";
                                                                 }
                                                                 else
-                                                                    line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=;domain=" + this.RCSQLDBUser.Text.Substring(0, this.RCSQLDBUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
+                                                                    line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=;domain=" + this.RCSQLDBUser.Text.Substring(0, this.RCSQLDBUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
                                                             }
                                                             else
-                                                                line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + this.JobDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=;domain=";
+                                                                line = "Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + JobDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBName.Text.ToString() + ";instance=;domain=";
                                                         }
                                                     }
                                                     else
@@ -747,39 +748,39 @@ namespace ElbeTix
                                                     // fields.
                                                     if (UsealiasnameDBAudit.Checked)
                                                     {
-                                                        if (this.AuditDBinstanceName.Trim().LastIndexOf("\\") > 0 && this.AuditDBinstanceName.Trim().LastIndexOf("\\") < this.AuditDBinstanceName.Trim().Length)
+                                                        if (AuditDBinstanceName.Trim().LastIndexOf("\\") > 0 && AuditDBinstanceName.Trim().LastIndexOf("\\") < AuditDBinstanceName.Trim().Length)
                                                         {
                                                             if (value.Length > 2)
                                                             {
                                                                 if (this.RCSQLDBAuditAuthentication.SelectedIndex == (int)SQLAuthenticationMode.Windows)
                                                                 {
-                                                                    if (this.AuditDBinstanceName.IndexOf(":") != -1)
+                                                                    if (AuditDBinstanceName.IndexOf(":") != -1)
                                                                     {
                                                                         if (!this.RCSQLDBAuditUser.Enabled)
                                                                         {
-                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Substring(0, this.AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + this.AuditDBinstanceName.Substring(this.AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Substring(0, AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + AuditDBinstanceName.Substring(AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
                                                                         }
                                                                         else
-                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Substring(0, this.AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + this.AuditDBinstanceName.Substring(this.AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBAuditUser.Text.Substring(0, this.RCSQLDBAuditUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Substring(0, AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + AuditDBinstanceName.Substring(AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBAuditUser.Text.Substring(0, this.RCSQLDBAuditUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
                                                                     }
                                                                     else
                                                                     {
                                                                         if (!this.RCSQLDBAuditUser.Enabled)
                                                                         {
-                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Substring(0, this.AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + this.AuditDBinstanceName.Substring(this.AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Substring(0, AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + AuditDBinstanceName.Substring(AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=;integratedSecurity=true";
                                                                         }
                                                                         else
-                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Substring(0, this.AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + this.AuditDBinstanceName.Substring(this.AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBAuditUser.Text.Substring(0, this.RCSQLDBAuditUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
+                                                                            line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Substring(0, AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + AuditDBinstanceName.Substring(AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=" + this.RCSQLDBAuditUser.Text.Substring(0, this.RCSQLDBAuditUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
                                                                     }
                                                                 }
                                                                 else
                                                                 {
-                                                                    if (this.AuditDBinstanceName.IndexOf(":") != -1)
+                                                                    if (AuditDBinstanceName.IndexOf(":") != -1)
                                                                     {
-                                                                        line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Substring(0, this.AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + this.AuditDBinstanceName.Substring(this.AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=";
+                                                                        line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Substring(0, AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + AuditDBinstanceName.Substring(AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=";
                                                                     }
                                                                     else
-                                                                        line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Substring(0, this.AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + this.AuditDBinstanceName.Substring(this.AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=";
+                                                                        line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Substring(0, AuditDBinstanceName.IndexOf("\\")) + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=" + AuditDBinstanceName.Substring(AuditDBinstanceName.IndexOf("\\") + 1) + ";domain=";
                                                                 }
                                                             }
                                                         }
@@ -789,13 +790,13 @@ namespace ElbeTix
                                                             {
                                                                 if (!this.RCSQLDBAuditUser.Enabled)
                                                                 {
-                                                                    line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=;domain=;integratedSecurity=true";
+                                                                    line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=;domain=;integratedSecurity=true";
                                                                 }
                                                                 else
-                                                                    line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=;domain=" + this.RCSQLDBAuditUser.Text.Substring(0, this.RCSQLDBAuditUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
+                                                                    line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=;domain=" + this.RCSQLDBAuditUser.Text.Substring(0, this.RCSQLDBAuditUser.Text.IndexOf("\\")) + ";integratedSecurity=true";
                                                             }
                                                             else
-                                                                line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + this.AuditDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=;domain=";
+                                                                line = "Zeus.Report.SqlServer.WarehouseDB.JdbcUrl=jdbc:sqlserver://" + AuditDBinstanceName.Trim() + ";databaseName=" + this.RCSQLDBAuditName.Text.ToString() + ";instance=;domain=";
                                                         }
                                                     }
                                                     else

@@ -10,6 +10,7 @@ using System.Threading;
 using System.Net;
 
 using Microsoft.Win32;
+using AveReportTemplateDeployment;
 
 namespace ElbeTix
 {

@@ -176,7 +176,5 @@ namespace ElbeTix
             // Shared statically with ServerInstallation.
             ServerInstallation.SameComputer = this.cb_SameCom.Checked;
         }
-
-        public static System.Resources.ResourceManager rm = null;
     }
 }

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Microsoft.Win32;
+using AveReportTemplateDeployment;
 
 namespace ElbeTix
 {

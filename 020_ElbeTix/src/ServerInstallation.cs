@@ -20,6 +20,8 @@ using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 
 using System.Management;
+using LogonUserW;
+using restart_services;
 
 namespace ElbeTix
 {
@@ -1817,6 +1819,7 @@ namespace ElbeTix
                     ReportDBHostName = ReportServiceDBHostName.Text;
                     ReportDBPort = ReportServiceDBPort.Text;
                     ReportDBNetPort = ReportServiceDBNetPort.Text;
+                    UseIPv6 = EnableIPv6Manager.Checked ? "1" : "0";
 
 
                     if (chkHttps.Checked == true)
@@ -2660,6 +2663,15 @@ namespace ElbeTix
                     return;
                 }
 
+                // Writes the hosts, ports and modes of the installed services, which nothing else saves, before they restart.
+                if (JobService == "1") jobSave();
+                if (WasCEService == "1") webSave(HttpsType);
+                if (MediaService == "1") mediaSave();
+                if (SearchService == "1") searchSave();
+                if (AuditService == "1") auditSave();
+                if (ReportService == "1") ReportSave();
+                if (IsReportDB == "2") ReportDBSave();
+                cliSave();
                 //重新启动服务。
                 restartService resatartform = new restartService();
                 resatartform.ShowDialog();

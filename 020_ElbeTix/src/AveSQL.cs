@@ -1,0 +1,117 @@
+using System;
+using System.Data.SqlClient;
+
+namespace ElbeTix
+{
+    /// <summary>
+    /// How a SQL Server login is made; the combo boxes list the modes in this order.
+    /// </summary>
+    public enum SQLAuthenticationMode
+    {
+        Windows = 0,
+        SQLServer = 1,
+    }
+
+    /// <summary>
+    /// Checks SQL Server databases and reads a server's name. Each call connects with integrated security, with a
+    /// Windows account (domain\user) or with a SQL Server login; a server that cannot be reached or refuses the login
+    /// throws SqlException.
+    /// </summary>
+    public class AveSQL
+    {
+        /// <summary>
+        /// True when the database exists on the server (integrated security).
+        /// </summary>
+        public static bool SQLcheck(string host, string database, EvtaBex log)
+        {
+            return DatabaseExists(Connection(host, null, null, null), database, log);
+        }
+
+        /// <summary>
+        /// True when the database exists on the server (the Windows account domain\user).
+        /// </summary>
+        public static bool SQLcheck(string host, string database, string user, string domain, string password, EvtaBex log)
+        {
+            return DatabaseExists(Connection(host, user, domain, password), database, log);
+        }
+
+        /// <summary>
+        /// True when the database exists on the server (a SQL Server login).
+        /// </summary>
+        public static bool SQLcheck(string host, string database, string sqlUser, string sqlPassword, EvtaBex log)
+        {
+            return DatabaseExists(Connection(host, sqlUser, null, sqlPassword), database, log);
+        }
+
+        /// <summary>
+        /// The server's name: "machine\instance" for a named instance, else "machine:port" (integrated security).
+        /// </summary>
+        public static string GetSQLAliasName(string host, EvtaBex log)
+        {
+            return ServerName(Connection(host, null, null, null), log);
+        }
+
+        /// <summary>
+        /// The server's name, connecting with the Windows account domain\user.
+        /// </summary>
+        public static string GetSQLAliasName(string host, string domain, string user, string password, EvtaBex log)
+        {
+            return ServerName(Connection(host, user, domain, password), log);
+        }
+
+        /// <summary>
+        /// The server's name, connecting with a SQL Server login.
+        /// </summary>
+        public static string GetSQLAliasName(string host, string sqlUser, string sqlPassword, EvtaBex log)
+        {
+            return ServerName(Connection(host, sqlUser, null, sqlPassword), log);
+        }
+
+        private static string Connection(string host, string user, string domain, string password)
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
+            builder.DataSource = host;
+            builder.InitialCatalog = "master";
+            builder.ConnectTimeout = 15;
+            if (user == null || domain != null)
+            {
+                builder.IntegratedSecurity = true;
+            }
+            if (user != null)
+            {
+                builder.UserID = domain != null ? domain + "\\" + user : user;
+                builder.Password = password;
+            }
+            return builder.ConnectionString;
+        }
+
+        private static bool DatabaseExists(string connectionString, string database, EvtaBex log)
+        {
+            using (SqlConnection connection = new SqlConnection(connectionString))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand("SELECT COUNT(*) FROM master.dbo.sysdatabases WHERE name = @name", connection);
+                command.Parameters.AddWithValue("@name", database);
+                bool exists = Convert.ToInt32(command.ExecuteScalar()) > 0;
+                log.Info("SQL Server " + connection.DataSource + " database " + database + (exists ? " found" : " not found"));
+                return exists;
+            }
+        }
+
+        private static string ServerName(string connectionString, EvtaBex log)
+        {
+            using (SqlConnection connection = new SqlConnection(connectionString))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand("SELECT CONVERT(nvarchar(128), SERVERPROPERTY('MachineName')), CONVERT(nvarchar(128), SERVERPROPERTY('InstanceName')), CONVERT(int, CONNECTIONPROPERTY('local_tcp_port'))", connection);
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    reader.Read();
+                    string name = reader.IsDBNull(1) ? reader.GetString(0) + ":" + reader.GetInt32(2) : reader.GetString(0) + "\\" + reader.GetString(1);
+                    log.Info("SQL Server " + connection.DataSource + " is " + name);
+                    return name;
+                }
+            }
+        }
+    }
+}
