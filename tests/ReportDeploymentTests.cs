@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Xml.Linq;
 using LogonUserW;
 using Xunit;
@@ -16,10 +14,7 @@ namespace Program.Tests
 
         public ReportServerFixture()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            Port = Runner.FreePort();
             Runner.Tool("bash", "stubs/reportserver/reportserver start " + Port + " " + Catalog, Runner.Root);
         }
 

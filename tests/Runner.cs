@@ -94,9 +94,15 @@ namespace Program.Tests
         /// <summary>Shows a form of out/&lt;exe&gt; through tests/Driver and plays the steps on it; returns the exit code, what the steps printed in output.</summary>
         public static int Drive(string runDir, string exe, string formType, out string output, params string[] steps)
         {
+            return DriveWith(new string[0], runDir, exe, formType, out output, steps);
+        }
+
+        /// <summary>Drive, with environment variables (name, value ...) for the program.</summary>
+        public static int DriveWith(string[] env, string runDir, string exe, string formType, out string output, params string[] steps)
+        {
             string args = "\"" + Path.Combine(Root, "out", exe) + "\" " + formType;
             foreach (string step in steps) args += " \"" + step + "\"";
-            return Run(runDir, Path.Combine(Root, "tests", "Driver", "bin", "Driver.exe"), args, out output);
+            return Run(runDir, Path.Combine(Root, "tests", "Driver", "bin", "Driver.exe"), args, out output, env);
         }
 
         /// <summary>Waits up to a minute for the run's event log to hold the text (in any case: some logs lower it).</summary>
@@ -105,6 +111,16 @@ namespace Program.Tests
             var wait = Stopwatch.StartNew();
             while (!EventLog(runDir).ToLower().Contains(text.ToLower()) && wait.Elapsed.TotalSeconds < 60) System.Threading.Thread.Sleep(200);
             return EventLog(runDir).ToLower().Contains(text.ToLower());
+        }
+
+        /// <summary>A TCP port nothing listens on now.</summary>
+        public static int FreePort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         /// <summary>Runs a tool (certmgr, openssl ...) and fails the test when it fails.</summary>

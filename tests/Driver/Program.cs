@@ -10,7 +10,7 @@ namespace Driver
     /// timer tick, on the topmost open form (a modal dialog while one is open):
     ///   wait path value   waits until path reads value      print path   writes path's value on stdout
     ///   set path value    sets path to value                click name   invokes the form's handler name(sender, e)
-    ///   close             closes the topmost form
+    ///   close             closes the topmost form                exit         ends the program
     /// A path is fields and properties from the form, such as tb_data.Text or fbDialog.SelectedPath.
     /// </summary>
     static class Program
@@ -42,22 +42,25 @@ namespace Driver
             if (steps.Count == 0) return;
             string[] step = steps.Peek();
             Form form = Top();
+            if (step[0] == "wait")
+            {
+                if (Convert.ToString(Get(form, step[1])) != step[2])
+                {
+                    if (waitingSince == DateTime.MaxValue) waitingSince = DateTime.Now;
+                    if ((DateTime.Now - waitingSince).TotalSeconds > 120) { Console.WriteLine("timeout " + string.Join(" ", step)); Environment.Exit(2); }
+                    return;
+                }
+                waitingSince = DateTime.MaxValue;
+            }
+            // Set and click run after this tick, so a step that opens a modal window leaves the steps going on inside it.
+            steps.Dequeue();
             switch (step[0])
             {
-                case "wait":
-                    if (Convert.ToString(Get(form, step[1])) != step[2])
-                    {
-                        if (waitingSince == DateTime.MaxValue) waitingSince = DateTime.Now;
-                        if ((DateTime.Now - waitingSince).TotalSeconds > 120) { Console.WriteLine("timeout " + string.Join(" ", step)); Environment.Exit(2); }
-                        return;
-                    }
-                    waitingSince = DateTime.MaxValue;
-                    break;
                 case "print":
                     Console.WriteLine(step[1] + "=" + Get(form, step[1]));
                     break;
                 case "set":
-                    Set(form, step[1], step[2]);
+                    form.BeginInvoke(new MethodInvoker(delegate { Set(form, step[1], step[2]); }));
                     break;
                 case "click":
                     MethodInfo handler = form.GetType().GetMethod(step[1], Any);
@@ -66,8 +69,10 @@ namespace Driver
                 case "close":
                     form.Close();
                     break;
+                case "exit":
+                    Environment.Exit(0);
+                    break;
             }
-            steps.Dequeue();
         }
 
         static object Get(object target, string path)
