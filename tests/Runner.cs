@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 
+// The programs under test share one X display and Mono's machine stores: they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Program.Tests
 {
     /// <summary>Starts a built program the way a user does: through stubs/run, in a run folder of the test's own.</summary>

@@ -30,7 +30,7 @@ namespace Program.Tests
             Service(run, "NorreZoMedia", "NorreZo Media Service", "Start", "4");
             Runner.SetRegistry(run, Services + "NorreZoSearch");
 
-            Assert.Equal(0, Runner.Run(run, "StartService.exe", "", out _));
+            Assert.True(Runner.Run(run, "StartService.exe", "", out _) == 0, Runner.LastError);
 
             foreach (string name in new[] { "NorreZoControl", "NorreZoWeb", "NorreZoReport", "NorreZoReportDB" })
                 Assert.Equal("4", Runner.GetRegistry(run, Services + name, "Status"));
@@ -74,7 +74,7 @@ namespace Program.Tests
         {
             string run = Runner.NewRunDir();
 
-            Assert.Equal(0, Runner.Run(run, "StartService.exe", "IBM", out _));
+            Assert.True(Runner.Run(run, "StartService.exe", "IBM", out _) == 0, Runner.LastError);
 
             foreach (string name in new[] { "TSMSPControl", "TSMSPMedia", "TSMSPWeb", "TSMSPSearch" })
                 Assert.Equal("Running", Runner.GetRegistry(run, StartServiceTests.Services + name, "Transitions"));
