@@ -71,5 +71,28 @@ namespace Program.Tests
             Assert.Equal("ErrorForm_LB_ErrorMessage.Text=L0051", output.Trim());
             Assert.Equal("12001", Property(Path.Combine(run, "install", "ZeusJob", "etc", "zeus-job.properties"), "Zeus.JobPort"));
         }
-    }
+    
+        [Fact]
+        public void TheBuiltInReportDatabaseSwitchesTheReportsToDerby()
+        {
+            string run = Runner.NewRunDir();
+            string install = Path.Combine(run, "install");
+            string job = Path.Combine(install, "ZeusJob", "etc", "zeus-job.properties");
+            Directory.CreateDirectory(Path.Combine(install, "data"));
+            Directory.CreateDirectory(Path.GetDirectoryName(job));
+            File.WriteAllText(Path.Combine(install, "data", "norrezo.cfg"), File.ReadAllText(Path.Combine(Runner.Root, "stubs", "install", "data", "norrezo.cfg")).Replace("ReportDB=\"2\"", "ReportDB=\"0\""));
+            File.WriteAllText(job, File.ReadAllText(Path.Combine(Runner.Root, "stubs", "install", "ZeusJob", "etc", "zeus-job.properties"))
+                .Replace("Zeus.Report.DatabaseType=2", "Zeus.Report.DatabaseType=1").Replace("ConfigDB.JdbcDriver=org.apache.derby.jdbc.EmbeddedDriver", "ConfigDB.JdbcDriver=com.microsoft.sqlserver.jdbc.SQLServerDriver"));
+            string data = Path.Combine(run, "reportdata");
+
+            Assert.Equal(0, Runner.Drive(run, "ElbeTix.exe", Form, out _,
+                "wait Visible True", "click ReportDBbutton_Click", "wait Name ReportConfiguration", "set ReportServiceDB_BuiltIn.Checked True",
+                "set textBox1.Text " + data, "click ErrorForm_BT_OK_Click", "wait Name ServerInstallation", "click buttonCancel_Click"));
+
+            Assert.Equal("2", Property(job, "Zeus.Report.DatabaseType"));
+            Assert.Equal("org.apache.derby.jdbc.EmbeddedDriver", Property(job, "Zeus.Report.SqlServer.ConfigDB.JdbcDriver"));
+            Assert.Equal(data, Property(Path.Combine(install, "ZeusReportDB", "etc", "zeus-reportDB.properties"), "derby.system.home"));
+            Assert.Contains("ReportDB=\"2\"", File.ReadAllText(Path.Combine(install, "data", "norrezo.cfg")));
+        }
+}
 }

@@ -362,11 +362,11 @@ namespace ElbeTix
                         // appear in.
                         if (JobAliasName != "")
                         {
-                            RCSQLDBHost.Text = new Des().Decrypt(JobAliasName, "<des-key>");
+                            RCSQLDBHost.Text = new Des().Decrypt(JobAliasName, "<DESKEY>");
                         }
                         if (AuditAliasName != "")
                         {
-                            RCSQLDBAuditHost.Text = new Des().Decrypt(AuditAliasName, "<des-key>");
+                            RCSQLDBAuditHost.Text = new Des().Decrypt(AuditAliasName, "<DESKEY>");
                         }
                         if (config_domain.Trim() != "" && configDomainname.Trim() != "")
                         {

@@ -1618,7 +1618,7 @@ namespace ElbeTix
                         sr.Close();
                         if (JobAliasName != "")
                         {
-                            ControlSQLHostName = CyvaZa.Decrypt(JobAliasName, "ALIAS_KEY_PLACEHOLDER");
+                            ControlSQLHostName = CyvaZa.Decrypt(JobAliasName, "<DESKEY>");
                         }
                     }
                 }
@@ -1699,7 +1699,7 @@ namespace ElbeTix
                             sr.Close();
                             if (AuditAliasName != "")
                             {
-                                AuditSQLHostName = CyvaZa.Decrypt(AuditAliasName, "ALIAS_KEY_PLACEHOLDER");
+                                AuditSQLHostName = CyvaZa.Decrypt(AuditAliasName, "<DESKEY>");
                             }
                         }
                     }
