@@ -15,7 +15,7 @@ namespace Program.Tests
         public ReportServerFixture()
         {
             Port = Runner.FreePort();
-            Runner.Tool("bash", "stubs/reportserver/reportserver start " + Port + " " + Catalog, Runner.Root);
+            Runner.Tool("bash", "stubs/reportserver/reportserver start " + Port + " " + Catalog + " " + Environment.MachineName, Runner.Root);
         }
 
         public void Dispose() { Runner.Tool("bash", "stubs/reportserver/reportserver stop " + Port, Runner.Root); }
@@ -100,5 +100,40 @@ namespace Program.Tests
             Assert.Equal("pässwörd 1", cyvaZa.Decrypt(cyvaZa.Encrypt("pässwörd 1")));
             Assert.Equal("alias-host", CyvaZa.Decrypt(new ChangeDatabaseLocation.Des().Encrypt("alias-host", "k3y-8chr"), "k3y-8chr"));
         }
-    }
+    
+        /// <summary>020's report configuration "Test" of Reporting Services, which refuses loopback names: the server is asked by this machine's name.</summary>
+        string TestFromTheManager(string url, params string[] sharePoint)
+        {
+            string run = Runner.NewRunDir();
+            var steps = new System.Collections.Generic.List<string> { "wait Visible True", "click ReportDBbutton_Click", "wait Name ReportConfiguration",
+                "set UseSQLReporting.Checked True", "set RCSQLURL.Text " + url, "set RCURLUser.Text NORREZO\\spadmin", "set RCURLPassword.Text secret",
+                "set RCSQLDBAuditHost.Text sql01", "set RCSQLDBAuditName.Text Warehouse" };
+            steps.AddRange(sharePoint);
+            steps.AddRange(new[] { "click RCSQLURLTest_Click", "wait pictureBox3.Visible True", "exit" });
+            Assert.Equal(0, Runner.Drive(run, "ElbeTix.exe", "ElbeTix.ServerInstallation", out _, steps.ToArray()));
+            return run;
+        }
+
+        [Fact]
+        public void TheManagersTestPublishesToANativeServer()
+        {
+            File.Delete(Path.Combine(server.Catalog, "NorreZoReportCenter", "TEST"));
+
+            TestFromTheManager("http://" + Environment.MachineName + ":" + server.Port + "/ReportServer/ReportService2005.asmx");
+
+            Assert.Contains("Initial Catalog=Warehouse", File.ReadAllText(Path.Combine(server.Catalog, "NorreZoReportCenter", "TEST")));
+        }
+
+        [Fact]
+        public void TheManagersTestPublishesToASharePointLibrary()
+        {
+            string library = Path.Combine(server.Catalog, "sp.norrezo.local", "Library");
+            Directory.CreateDirectory(library);
+
+            TestFromTheManager("http://" + Environment.MachineName + ":" + server.Port + "/_vti_bin/ReportServer/ReportService2006.asmx",
+                "set SPIntegrated.Checked True", "set DLURL.Text http://sp.norrezo.local/Library", "set DLUser.Text NORREZO\\spadmin", "set DLPassword.Text secret");
+
+            Assert.True(File.Exists(Path.Combine(library, "NorreZoReportCenter", "TEST.rdl")));
+        }
+}
 }

@@ -367,14 +367,14 @@ namespace ElbeTix
             this.pictureBox2.Location = new Point(426, 44);
             this.pictureBox2.Size = new Size(24, 24);
             this.pictureBox2.BackColor = Color.Transparent;
-            this.pictureBox2.BackColor = Color.LimeGreen;
+            this.pictureBox2.BackColor = Color.Red;
             this.pictureBox2.Visible = false;
             this.ReportConfigurationPanel.Controls.Add(this.pictureBox2);
             this.pictureBox3.Name = "pictureBox3";
             this.pictureBox3.Location = new Point(426, 44);
             this.pictureBox3.Size = new Size(24, 24);
             this.pictureBox3.BackColor = Color.Transparent;
-            this.pictureBox3.BackColor = Color.Red;
+            this.pictureBox3.BackColor = Color.LimeGreen;
             this.pictureBox3.Visible = false;
             this.ReportConfigurationPanel.Controls.Add(this.pictureBox3);
             this.pictureBox6.Name = "pictureBox6";
@@ -417,6 +417,7 @@ namespace ElbeTix
             this.DLURL.Name = "DLURL";
             this.DLURL.Location = new Point(130, 144);
             this.DLURL.Size = new Size(290, 20);
+            this.DLURL.Enabled = false;
             this.ReportConfigurationPanel.Controls.Add(this.DLURL);
             this.label10.Name = "label10";
             this.label10.Location = new Point(0, 170);
@@ -426,6 +427,7 @@ namespace ElbeTix
             this.DLUser.Name = "DLUser";
             this.DLUser.Location = new Point(130, 168);
             this.DLUser.Size = new Size(200, 20);
+            this.DLUser.Enabled = false;
             this.ReportConfigurationPanel.Controls.Add(this.DLUser);
             this.label13.Name = "label13";
             this.label13.Location = new Point(0, 194);
@@ -436,6 +438,7 @@ namespace ElbeTix
             this.DLPassword.Location = new Point(130, 192);
             this.DLPassword.Size = new Size(200, 20);
             this.DLPassword.PasswordChar = '*';
+            this.DLPassword.Enabled = false;
             this.ReportConfigurationPanel.Controls.Add(this.DLPassword);
             this.label11.Name = "label11";
             this.label11.Location = new Point(340, 170);

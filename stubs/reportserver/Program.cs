@@ -2,7 +2,7 @@
 // ReportService2006.asmx (SharePoint integrated mode) on 127.0.0.1, for the operations the parts call. The catalog is a
 // folder: an item path (a "/Folder/Report" path or a SharePoint URL, its scheme left out) is a folder or file below it;
 // a report file holds the definition as received, and <report>.datasources.xml its data sources.
-// Usage: ReportServer.exe <port> <catalog folder>
+// Usage: ReportServer.exe <port> <catalog folder> [<host name of this machine>, also answered]
 using System;
 using System.IO;
 using System.Linq;
@@ -23,6 +23,7 @@ namespace ReportServer
             Directory.CreateDirectory(catalog);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + args[0] + "/");
+            if (args.Length > 2) listener.Prefixes.Add("http://" + args[2] + ":" + args[0] + "/");
             listener.Start();
             Console.WriteLine("listening on 127.0.0.1:" + args[0]);
             while (true)
