@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Program.Tests
@@ -29,5 +30,40 @@ namespace Program.Tests
                 Runner.Tool("bash", "stubs/tds/tds stop " + port, Runner.Root);
             }
         }
-    }
+    
+        [Fact]
+        public void OkInSqlServerModeWritesTheReportDatabasesAndConnectsThem()
+        {
+            string run = Runner.NewRunDir();
+            int port = Runner.FreePort();
+            string host = Environment.MachineName + "," + port;
+            Directory.CreateDirectory(Path.Combine(run, "install", "data"));
+            File.WriteAllText(Path.Combine(run, "install", "data", "norrezo.cfg"), File.ReadAllText(Path.Combine(Runner.Root, "stubs", "install", "data", "norrezo.cfg")).Replace("ReportDB=\"2\"", "ReportDB=\"0\""));
+            Runner.Tool("bash", "stubs/tds/tds start " + port + " stubs/tds/seed.txt " + Path.Combine(run, "sql") + " " + Environment.MachineName, Runner.Root);
+            try
+            {
+                Assert.Equal(0, Runner.Drive(run, "ElbeTix.exe", "ElbeTix.ServerInstallation", out _,
+                    "wait Visible True", "click ReportDBbutton_Click", "wait Name ReportConfiguration", "set ReportServiceDB_SQL.Checked True",
+                    "set RCSQLDBHost.Text " + host, "set RCSQLDBName.Text NorreZo_ReportDB1", "set RCSQLDBAuthentication.SelectedIndex 1",
+                    "set RCSQLDBUser.Text sa", "set RCSQLDBPassword.Text Sql@dmin1", "set UsealiasnameDB.Checked True",
+                    "set RCSQLDBAuditHost.Text " + host, "set RCSQLDBAuditName.Text NorreZo_ReportDB2", "set RCSQLDBAuditAuthentication.SelectedIndex 1",
+                    "set RCSQLDBAuditUser.Text report", "set RCSQLDBAuditPassword.Text Rep0rt!", "click ErrorForm_BT_OK_Click",
+                    "wait Name ServerInstallation", "click buttonCancel_Click"));
+            }
+            finally
+            {
+                Runner.Tool("bash", "stubs/tds/tds stop " + port, Runner.Root);
+            }
+
+            string job = Path.Combine(run, "install", "ZeusJob", "etc", "zeus-job.properties");
+            string[] lines = File.ReadAllLines(job);
+            Assert.Contains("Zeus.Report.DatabaseType=1", lines);
+            // The alias the server gives ("machine:port", no instance) goes whole into the URL.
+            Assert.Contains("Zeus.Report.SqlServer.ConfigDB.JdbcUrl=jdbc:sqlserver://" + Environment.MachineName + ":" + port + ";databaseName=NorreZo_ReportDB1;instance=;domain=", lines);
+            Assert.Contains("Zeus.Report.SqlServer.WarehouseDB.Username=report", lines);
+            Assert.Equal(new[] { "connect_report_config.bat", "connect_report_warehouse.bat" },
+                File.ReadAllLines(Path.Combine(run, "install", "ZeusTools", "bin", "calls.log")).Select(l => l.Trim()).ToArray());
+            Assert.Contains("ReportDB=\"1\"", File.ReadAllText(Path.Combine(run, "install", "data", "norrezo.cfg")));
+        }
+}
 }

@@ -277,8 +277,11 @@ namespace TdsServer
                         for (int i = 0; i < integer.Length; i++)
                             integer[i] = rows.Count > 0 ? rows.All(r => r[i] is long || r[i] is int || r[i] is DBNull) && rows.Any(r => !(r[i] is DBNull))
                                 : reader.GetDataTypeName(i).ToUpperInvariant().Contains("INT");
-                        reply.Columns(Enumerable.Range(0, reader.FieldCount).Select(i => reader.GetName(i)).ToArray(), integer);
-                        foreach (object[] row in rows) reply.Row(row, integer);
+                        // Integers come back as int, as SQL Server's COUNT and CONVERT(int) do, unless a value needs bigint.
+                        int[] size = integer.Select((isInteger, i) => !isInteger ? 0
+                            : rows.Any(r => !(r[i] is DBNull) && (Convert.ToInt64(r[i]) > int.MaxValue || Convert.ToInt64(r[i]) < int.MinValue)) ? 8 : 4).ToArray();
+                        reply.Columns(Enumerable.Range(0, reader.FieldCount).Select(i => reader.GetName(i)).ToArray(), size);
+                        foreach (object[] row in rows) reply.Row(row, size);
                         reply.Done(0x10, rows.Count);
                     }
                 }
@@ -364,7 +367,7 @@ namespace TdsServer
             Bytes(bytes.ToArray());
         }
 
-        public void Columns(string[] names, bool[] integer)
+        public void Columns(string[] names, int[] integer)
         {
             Byte(0x81);
             UShort(names.Length);
@@ -372,20 +375,21 @@ namespace TdsServer
             {
                 Int(0);
                 UShort(0x0001 | 0x0008);
-                if (integer[i]) { Byte(0x26); Byte(8); }
+                if (integer[i] > 0) { Byte(0x26); Byte(integer[i]); }
                 else { Byte(0xE7); UShort(8000); Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }); }
                 BVarChar(names[i]);
             }
         }
 
-        public void Row(object[] row, bool[] integer)
+        public void Row(object[] row, int[] integer)
         {
             Byte(0xD1);
             for (int i = 0; i < row.Length; i++)
             {
-                if (integer[i])
+                if (integer[i] > 0)
                 {
                     if (row[i] is DBNull) Byte(0);
+                    else if (integer[i] == 4) { Byte(4); Bytes(BitConverter.GetBytes(Convert.ToInt32(row[i]))); }
                     else { Byte(8); Bytes(BitConverter.GetBytes(Convert.ToInt64(row[i]))); }
                 }
                 else if (row[i] is DBNull) UShort(0xFFFF);
