@@ -32,14 +32,17 @@ namespace Program.Tests
         }
     
         [Fact]
-        public void OkInSqlServerModeWritesTheReportDatabasesAndConnectsThem()
+        public void OkInSqlServerModeWritesTheReportDatabasesConnectsThemAndPublishes()
         {
             string run = Runner.NewRunDir();
             int port = Runner.FreePort();
             string host = Environment.MachineName + "," + port;
             Directory.CreateDirectory(Path.Combine(run, "install", "data"));
             File.WriteAllText(Path.Combine(run, "install", "data", "norrezo.cfg"), File.ReadAllText(Path.Combine(Runner.Root, "stubs", "install", "data", "norrezo.cfg")).Replace("ReportDB=\"2\"", "ReportDB=\"0\""));
+            int reports = Runner.FreePort();
+            string catalog = Path.Combine(run, "catalog");
             Runner.Tool("bash", "stubs/tds/tds start " + port + " stubs/tds/seed.txt " + Path.Combine(run, "sql") + " " + Environment.MachineName, Runner.Root);
+            Runner.Tool("bash", "stubs/reportserver/reportserver start " + reports + " " + catalog + " " + Environment.MachineName, Runner.Root);
             try
             {
                 Assert.Equal(0, Runner.Drive(run, "ElbeTix.exe", "ElbeTix.ServerInstallation", out _,
@@ -47,12 +50,15 @@ namespace Program.Tests
                     "set RCSQLDBHost.Text " + host, "set RCSQLDBName.Text NorreZo_ReportDB1", "set RCSQLDBAuthentication.SelectedIndex 1",
                     "set RCSQLDBUser.Text sa", "set RCSQLDBPassword.Text Sql@dmin1", "set UsealiasnameDB.Checked True",
                     "set RCSQLDBAuditHost.Text " + host, "set RCSQLDBAuditName.Text NorreZo_ReportDB2", "set RCSQLDBAuditAuthentication.SelectedIndex 1",
-                    "set RCSQLDBAuditUser.Text report", "set RCSQLDBAuditPassword.Text Rep0rt!", "click ErrorForm_BT_OK_Click",
-                    "wait Name ServerInstallation", "click buttonCancel_Click"));
+                    "set RCSQLDBAuditUser.Text report", "set RCSQLDBAuditPassword.Text Rep0rt!", "set UseSQLReporting.Checked True",
+                    "set RCSQLURL.Text http://" + Environment.MachineName + ":" + reports + "/ReportServer/ReportService2005.asmx",
+                    "set RCURLUser.Text NORREZO\\spadmin", "set RCURLPassword.Text secret", "click RCSQLURLTest_Click", "wait pictureBox3.Visible True",
+                    "click ErrorForm_BT_OK_Click", "wait Name ServerInstallation", "click buttonCancel_Click"));
             }
             finally
             {
                 Runner.Tool("bash", "stubs/tds/tds stop " + port, Runner.Root);
+                Runner.Tool("bash", "stubs/reportserver/reportserver stop " + reports, Runner.Root);
             }
 
             string job = Path.Combine(run, "install", "ZeusJob", "etc", "zeus-job.properties");
@@ -64,6 +70,7 @@ namespace Program.Tests
             Assert.Equal(new[] { "connect_report_config.bat", "connect_report_warehouse.bat" },
                 File.ReadAllLines(Path.Combine(run, "install", "ZeusTools", "bin", "calls.log")).Select(l => l.Trim()).ToArray());
             Assert.Contains("ReportDB=\"1\"", File.ReadAllText(Path.Combine(run, "install", "data", "norrezo.cfg")));
+            Assert.True(File.Exists(Path.Combine(catalog, "NorreZoReportCenter", "Users_Devices")));
         }
 }
 }
