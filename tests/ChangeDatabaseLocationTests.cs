@@ -13,7 +13,7 @@ namespace Program.Tests
             string run = Runner.NewRunDir();
             string data = Path.Combine(run, "install", "ZeusData", "data");
             string moved = Path.Combine(run, "newdata");
-            StartServiceTests.Service(run, "NorreZoControl", "NorreZo Control Service", "Status", "4");
+            StartServiceTests.Service(run, "NorreZoControl", "NorreZo Control Service", "4");
 
             Assert.Equal(0, Runner.Drive(run, "ChangeDatabaseLocation.exe", Form, out string output,
                 "wait Visible True", "print tb_data.Text", "print abtn_browser_report.Enabled", "print abtn_confirm.Enabled",

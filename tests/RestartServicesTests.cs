@@ -7,23 +7,14 @@ namespace Program.Tests
     {
         const string Services = @"SYSTEM\CurrentControlSet\Services\";
 
-        static void Service(string run, string name, string display, string status, params string[] more)
-        {
-            string[] values = { "ServiceName", name, "DisplayName", display, "Status", status };
-            var all = new string[values.Length + more.Length];
-            values.CopyTo(all, 0);
-            more.CopyTo(all, values.Length);
-            Runner.SetRegistry(run, Services + name, all);
-        }
-
         [Fact]
         public void RestartsTheInstalledServicesSkipsMissingOnesAndReportsFailures()
         {
             string run = Runner.NewRunDir();
-            Service(run, "NorreZoControl", "NorreZo Control Service", "4");
-            Service(run, "NorreZoMedia", "NorreZo Media Service", "4");
-            Service(run, "NorreZoWeb", "NorreZo Web Service", "4");
-            Service(run, "NorreZoSearch", "NorreZo Search Service", "4", "Start", "4");
+            StartServiceTests.Service(run, "NorreZoControl", "NorreZo Control Service", "4");
+            StartServiceTests.Service(run, "NorreZoMedia", "NorreZo Media Service", "4");
+            StartServiceTests.Service(run, "NorreZoWeb", "NorreZo Web Service", "4");
+            StartServiceTests.Service(run, "NorreZoSearch", "NorreZo Search Service", "4", "Start", "4");
             foreach (string missing in new[] { "NorreZoAuditor", "NorreZoReport", "NorreZoReportDB" })
                 Runner.SetRegistry(run, Services + missing);
 

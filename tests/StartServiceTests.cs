@@ -11,9 +11,10 @@ namespace Program.Tests
     {
         internal const string Services = @"SYSTEM\CurrentControlSet\Services\";
 
-        internal static void Service(string run, string name, string display, params string[] more)
+        /// <summary>A service of the stand-in's table in the run's registry; status 1 is stopped, 4 running.</summary>
+        internal static void Service(string run, string name, string display, string status, params string[] more)
         {
-            string[] values = { "ServiceName", name, "DisplayName", display, "Status", "1" };
+            string[] values = { "ServiceName", name, "DisplayName", display, "Status", status };
             var all = new string[values.Length + more.Length];
             values.CopyTo(all, 0);
             more.CopyTo(all, values.Length);
@@ -27,7 +28,7 @@ namespace Program.Tests
             Directory.CreateDirectory(Path.Combine(run, "install", "data"));
             File.WriteAllText(Path.Combine(run, "install", "data", "norrezo.cfg"),
                 "<NorreZo><Parameter JobService=\"1\" AuditorService=\"0\" MediaService=\"1\" WFEService=\"1\" SearchService=\"1\" ReportService=\"1\" ReportDB=\"2\" /></NorreZo>");
-            Service(run, "NorreZoMedia", "NorreZo Media Service", "Start", "4");
+            Service(run, "NorreZoMedia", "NorreZo Media Service", "1", "Start", "4");
             Runner.SetRegistry(run, Services + "NorreZoSearch");
 
             Assert.True(Runner.Run(run, "StartService.exe", "", out _) == 0, Runner.LastError);

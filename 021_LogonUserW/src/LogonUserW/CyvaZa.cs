@@ -46,7 +46,10 @@ namespace LogonUserW
             return Encoding.Default.GetString(Des(false, keyBytes, keyBytes, data));
         }
 
-        private static byte[] Des(bool encrypt, byte[] key, byte[] iv, byte[] data)
+        /// <summary>
+        /// DES (CBC, PKCS7) through BouncyCastle, whose DES takes the weak all-zero key the product uses.
+        /// </summary>
+        public static byte[] Des(bool encrypt, byte[] key, byte[] iv, byte[] data)
         {
             PaddedBufferedBlockCipher cipher = new PaddedBufferedBlockCipher(new CbcBlockCipher(new DesEngine()), new Pkcs7Padding());
             cipher.Init(encrypt, new ParametersWithIV(new KeyParameter(key), iv));
