@@ -92,7 +92,6 @@ namespace TdsServer
                         else if (type == 0x10) connection = Login(message, reply);
                         else if (type == 0x01) Batch(connection, Encoding.Unicode.GetString(message, AllHeaders(message), message.Length - AllHeaders(message)), null, reply);
                         else if (type == 0x03) Rpc(connection, message, reply);
-                        else if (type == 0x0E) reply.Done(0, 0);
                         else reply.Done(0, 0);
                         reply.Send(stream);
                         if (type == 0x10 && connection == null) return;
@@ -352,7 +351,6 @@ namespace TdsServer
 
         public void Error(int number, int state, string message)
         {
-            var token = new MemoryStream();
             var bytes = new List<byte>();
             bytes.AddRange(BitConverter.GetBytes(number));
             bytes.Add((byte)state);
