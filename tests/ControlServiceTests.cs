@@ -38,14 +38,14 @@ namespace Program.Tests
             return der.Skip(start).Take(i + 1 - start + length).ToArray();
         }
 
-        static string StartControl(string run, int port, params string[] tls)
+        internal static string StartControl(string run, int port, params string[] tls)
         {
             string log = Path.Combine(run, "control.log");
             Runner.Tool("bash", "stubs/control/control start " + port + " " + log + " " + string.Join(" ", tls), Runner.Root);
             return log;
         }
 
-        static void StopControl(int port) { Runner.Tool("bash", "stubs/control/control stop " + port, Runner.Root); }
+        internal static void StopControl(int port) { Runner.Tool("bash", "stubs/control/control stop " + port, Runner.Root); }
 
         [Fact]
         public void TestIsOkWhenTheControlServiceAnswersAndReportsItDownOtherwise()

@@ -1074,7 +1074,7 @@ namespace ElbeTix
             if (panelInst.InvokeRequired)
             {
                 MyDelegate9 fd = new MyDelegate9(SetPanelFinishEnable);
-                this.panelFinish.Invoke(fd, new Object[] { cn });
+                this.panelInst.Invoke(fd, new Object[] { cn });
             }
             else
             {

@@ -61,7 +61,7 @@ namespace ElbeTix
                 if (launch.GetValue("path") != null)
                     launch.DeleteValue("path");
                 // Passing false means no exception if this subkey does not exist.
-                launch.DeleteSubKey("ralmeno\\NorreZoBlobCom", false);
+                localMachine.DeleteSubKey("Software\\ralmeno\\NorreZoBlobCom", false);
                 Microsoft.Win32.RegistryKey un = local.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall", true);
                 // This overload throws if the entry is absent; the catch logs it under L0023.
                 if (un != null)
