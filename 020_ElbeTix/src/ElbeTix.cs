@@ -960,8 +960,15 @@ namespace ElbeTix
         public void SetLogSize(long size)
         {
             // Sets the maximum size, in kilobytes, of the whole RalmeNo log, not just this
-            // source.
-            mLog.MaximumKilobytes = size;
+            // source. A log that has no size policy (Mono's local log) says so in an entry.
+            try
+            {
+                mLog.MaximumKilobytes = size;
+            }
+            catch (NotSupportedException e)
+            {
+                mLog.WriteEntry("Set log size: " + e.Message, EventLogEntryType.Warning);
+            }
         }
         /// <summary>
         /// Changes the log message to protect password.

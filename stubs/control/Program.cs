@@ -1,7 +1,8 @@
 // Stand-in for the product's Control service socket on 127.0.0.1: a request is a 16-byte header (byte 0 'P', bytes 4-7 the
 // length of the XML, big-endian) and <Request type="..."/>. Type 154 (is the Control service there) is answered with the
 // byte 0; type 210 (running jobs) with a header and <Response><Jobs runningJobCount="n"/></Response>, n being the jobs this
-// stand-in runs (none); type 68 (agent registration) is recorded and not answered, as its senders read nothing.
+// stand-in runs (none); types 68 (an agent is gone) and 211 (manager services removed) are recorded and not answered, as
+// their senders read nothing.
 // Each request is logged, one line each, to <log file>. With a .pfx file and its password, connections are TLS.
 // Usage: ControlServer.exe <port> <log file> [<server .pfx> <password>]
 using System;

@@ -6,7 +6,8 @@ using System.Windows.Forms;
 namespace Driver
 {
     /// <summary>
-    /// Driver.exe &lt;program.exe&gt; &lt;form type&gt; step...: shows the form of the program and plays the steps, one per
+    /// Driver.exe &lt;program.exe&gt; &lt;form type | main:args&gt; step...: shows the form of the program (or runs its Main with
+    /// the arguments) and plays the steps, one per
     /// timer tick, on the topmost open form (a modal dialog while one is open):
     ///   wait path value   waits until path reads value      print path   writes path's value on stdout
     ///   set path value    sets path to value                click name   invokes the form's handler name(sender, e)
@@ -24,11 +25,13 @@ namespace Driver
         {
             Assembly program = Assembly.LoadFrom(args[0]);
             for (int i = 2; i < args.Length; i++) steps.Enqueue(args[i].Split(new[] { ' ' }, 3));
-            Form form = (Form)Activator.CreateInstance(program.GetType(args[1], true), true);
             var timer = new Timer { Interval = 100 };
             timer.Tick += delegate { Step(); };
             timer.Start();
-            Application.Run(form);
+            if (args[1].StartsWith("main:"))
+                program.EntryPoint.Invoke(null, new object[] { args[1].Substring(5).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries) });
+            else
+                Application.Run((Form)Activator.CreateInstance(program.GetType(args[1], true), true));
             return steps.Count == 0 ? 0 : 1;
         }
 

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using ServerUninstall;
+using ElbeTix;
 namespace ServerUninstall
 {
 	public class CheckInstall

@@ -1,3 +1,4 @@
+extern alias BlobCom;
 namespace ServerUninstall
 {
 	using System;
@@ -16,6 +17,8 @@ namespace ServerUninstall
 	using System.Timers;
 	using System.Security.AccessControl;
 	using System.DirectoryServices;
+	using ElbeTix;
+	using BitmapRegion = BlobCom::ElbeTix.BitmapRegion;
 
 	/// <summary>
 	/// Wizard form for modify, repair or removal. Removal runs on two background threads ordered by
@@ -1279,7 +1282,7 @@ namespace ServerUninstall
             if (panelInst.InvokeRequired)
             {
                 MyDelegate13 hand = new MyDelegate13(SetPanelFinishEnable);
-                panelFinish.Invoke(hand, new object[] { cn });
+                panelInst.Invoke(hand, new object[] { cn });
             }
             else
             {
