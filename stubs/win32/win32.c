@@ -1,8 +1,9 @@
-/* Stand-in for the kernel32 / advapi32 functions that the parts P/Invoke, for Mono on Linux.
+/* Stand-in for the kernel32 / advapi32 / user32 functions that the parts P/Invoke, for Mono on Linux.
  * stubs/run maps the Windows DLL names onto this library with a Mono dllmap.
  * GetSystemInfo describes this machine as the 64-bit Windows host the parts expect (PROCESSOR_ARCHITECTURE may name another).
  * LogonUser(W) is a sign-in stand-in: it checks DOMAIN\user|password lines of the run's account list (WIN32_ACCOUNTS), no real
- * authentication. CreateProcessAsUserW starts the command line as a child process of this user (a .exe runs under mono). */
+ * authentication. CreateProcessAsUserW starts the command line as a child process of this user (a .exe runs under mono).
+ * GetGuiResources: processes here hold no Windows GDI or USER objects, so the count is 0. */
 #include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -56,6 +57,11 @@ void GetSystemInfo(SYSTEM_INFO *info)
     info->dwActiveProcessorMask = info->dwNumberOfProcessors >= 32 ? 0xFFFFFFFFu : (1u << info->dwNumberOfProcessors) - 1;
     info->dwAllocationGranularity = 0x10000;
     info->dwProcessorLevel = 6;
+}
+
+uint32_t GetGuiResources(void *process, uint32_t flags)
+{
+    return 0;
 }
 
 int CloseHandle(void *handle)
