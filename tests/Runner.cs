@@ -65,6 +65,12 @@ namespace Program.Tests
         /// <summary>Starts out/&lt;exe&gt; (or the exe at a full path) with the arguments and no input, in the run folder.</summary>
         public static Process Start(string runDir, string exe, string args, params string[] env)
         {
+            return StartWithInput(runDir, exe, args, null, env);
+        }
+
+        /// <summary>Start, with a line (if not null) on the program's standard input.</summary>
+        public static Process StartWithInput(string runDir, string exe, string args, string input, params string[] env)
+        {
             var psi = new ProcessStartInfo("bash", "\"" + Root + "/stubs/run\" \"" + Path.Combine(Root, "out", exe) + "\" " + args)
             {
                 WorkingDirectory = runDir,
@@ -76,6 +82,7 @@ namespace Program.Tests
             psi.EnvironmentVariables["RUN_DIR"] = runDir;
             for (int i = 0; i + 1 < env.Length; i += 2) psi.EnvironmentVariables[env[i]] = env[i + 1];
             var p = Process.Start(psi);
+            if (input != null) p.StandardInput.WriteLine(input);
             p.StandardInput.Close();
             return p;
         }
@@ -83,7 +90,13 @@ namespace Program.Tests
         /// <summary>Runs the program to its end; returns the exit code, stdout in output, stderr in LastError.</summary>
         public static int Run(string runDir, string exe, string args, out string output, params string[] env)
         {
-            using (var p = Start(runDir, exe, args, env))
+            return RunWithInput(runDir, exe, args, null, out output, env);
+        }
+
+        /// <summary>Run, with a line (if not null) on the program's standard input.</summary>
+        public static int RunWithInput(string runDir, string exe, string args, string input, out string output, params string[] env)
+        {
+            using (var p = StartWithInput(runDir, exe, args, input, env))
             {
                 var err = p.StandardError.ReadToEndAsync();
                 output = p.StandardOutput.ReadToEnd();

@@ -5,6 +5,7 @@ using System.Xml;
 using System.IO;
 using System.Net;
 using System.Threading;
+using LogonUserW;
 
 namespace SylaRa
 {

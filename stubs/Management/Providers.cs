@@ -1,7 +1,10 @@
 // The WMI classes and methods the parts use, answered from this machine: Win32_Process (processes from /proc; Create starts a
 // command line, GetOwner names a process's user), Win32_PerfRawData_PerfProc_Process (raw cumulative counters: CPU time in
 // 100 ns units from /proc/<pid>/stat, I/O operations and bytes from /proc/<pid>/io, the page tables as the non-paged pool),
-// Win32_LogicalDisk (the fixed file systems), Win32_ComputerSystem, and StdRegProv.GetStringValue on the registry of the run.
+// Win32_LogicalDisk, Win32_ComputerSystem, Win32_NetworkAdapterConfiguration (this machine's addresses), and
+// StdRegProv.GetStringValue on the registry of the run. The machine's disk is C:, the folder C$ of the run folder (RUN_DIR,
+// set by stubs/run): the share stand-in (win32's WNetAddConnection2W) gives \\<this machine>\C$ as that folder, and
+// Win32_Process.Create runs a program named by C:\... from it, in its own folder.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -24,6 +27,7 @@ namespace System.Management
                 case "win32_perfrawdata_perfproc_process": all = Processes(true); break;
                 case "win32_logicaldisk": all = Disks(); break;
                 case "win32_computersystem": all = new List<ManagementObject> { ComputerSystem() }; break;
+                case "win32_networkadapterconfiguration": all = Adapters(); break;
                 default: throw new ManagementException("Invalid class");
             }
             return all.FindAll(instance => Matches(instance, where));
@@ -124,18 +128,37 @@ namespace System.Management
             return numbers.TryGetValue(name, out value) ? value : 0;
         }
 
+        /// <summary>The folder that stands for a drive of this machine ("C:" or "C$"): the run folder's C$.</summary>
+        internal static string Drive(string letter)
+        {
+            return Path.Combine(Environment.GetEnvironmentVariable("RUN_DIR") ?? Environment.CurrentDirectory, letter.Substring(0, 1).ToUpperInvariant() + "$");
+        }
+
         static List<ManagementObject> Disks()
         {
+            Directory.CreateDirectory(Drive("C:"));
+            var drive = new DriveInfo(Drive("C:"));
+            ManagementObject instance = New("Win32_LogicalDisk");
+            instance["Name"] = "C:";
+            instance["DeviceID"] = "C:";
+            instance["DriveType"] = 3U;
+            instance["FreeSpace"] = (ulong)drive.AvailableFreeSpace;
+            instance["Size"] = (ulong)drive.TotalSize;
+            return new List<ManagementObject> { instance };
+        }
+
+        static List<ManagementObject> Adapters()
+        {
             var list = new List<ManagementObject>();
-            foreach (DriveInfo drive in DriveInfo.GetDrives())
+            foreach (System.Net.NetworkInformation.NetworkInterface adapter in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
             {
-                if (drive.DriveType != DriveType.Fixed || !drive.IsReady) continue;
-                ManagementObject instance = New("Win32_LogicalDisk");
-                instance["Name"] = drive.Name;
-                instance["DeviceID"] = drive.Name;
-                instance["DriveType"] = 3U;
-                instance["FreeSpace"] = (ulong)drive.AvailableFreeSpace;
-                instance["Size"] = (ulong)drive.TotalSize;
+                if (adapter.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Loopback) continue;
+                var addresses = new List<string>();
+                foreach (var address in adapter.GetIPProperties().UnicastAddresses) addresses.Add(address.Address.ToString());
+                ManagementObject instance = New("Win32_NetworkAdapterConfiguration");
+                instance["IPEnabled"] = adapter.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up && addresses.Count > 0;
+                instance["IPAddress"] = addresses.ToArray();
+                instance["ServiceName"] = adapter.Name;
                 list.Add(instance);
             }
             return list;
@@ -160,9 +183,14 @@ namespace System.Management
                     string command = ((string)inParameters["CommandLine"]).Trim();
                     int end = command.StartsWith("\"") ? command.IndexOf('"', 1) + 1 : command.IndexOf(' ');
                     if (end <= 0) end = command.Length;
-                    var start = new ProcessStartInfo(command.Substring(0, end).Trim('"'), command.Substring(end).Trim());
+                    string program = command.Substring(0, end).Trim('"');
+                    if (Regex.IsMatch(program, @"^[A-Za-z]:\\")) program = Path.Combine(Drive(program), program.Substring(3).Replace('\\', '/'));
+                    var start = new ProcessStartInfo(program, command.Substring(end).Trim());
                     object folder;
-                    if (inParameters.values.TryGetValue("CurrentDirectory", out folder) && folder != null) start.WorkingDirectory = (string)folder;
+                    // Without CurrentDirectory the program runs in its own folder (on Windows, in WMI's: the program
+                    // finds its files by its own location, which Mono gives without backslashes).
+                    inParameters.values.TryGetValue("CurrentDirectory", out folder);
+                    start.WorkingDirectory = (string)folder ?? Path.GetDirectoryName(Path.GetFullPath(program));
                     try
                     {
                         result["ProcessId"] = (uint)System.Diagnostics.Process.Start(start).Id;

@@ -1,9 +1,12 @@
-/* Stand-in for the kernel32 / advapi32 / user32 functions that the parts P/Invoke, for Mono on Linux.
+/* Stand-in for the kernel32 / advapi32 / user32 / mpr functions that the parts P/Invoke, for Mono on Linux.
  * stubs/run maps the Windows DLL names onto this library with a Mono dllmap.
  * GetSystemInfo describes this machine as the 64-bit Windows host the parts expect (PROCESSOR_ARCHITECTURE may name another).
  * LogonUser(W) is a sign-in stand-in: it checks DOMAIN\user|password lines of the run's account list (WIN32_ACCOUNTS), no real
  * authentication. CreateProcessAsUserW starts the command line as a child process of this user (a .exe runs under mono).
- * GetGuiResources: processes here hold no Windows GDI or USER objects, so the count is 0. */
+ * GetGuiResources: processes here hold no Windows GDI or USER objects, so the count is 0.
+ * WNetAddConnection2W connects a share \\host\X$ of this machine (any other host is not on the network: ERROR_BAD_NETPATH) for
+ * an account of the list (else ERROR_LOGON_FAILURE): the share is the folder X$ of the run folder (RUN_DIR), which Mono reaches
+ * as //host/X$, so /host is made a link to the run folder until WNetCancelConnection2 ends the connection. */
 #include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -13,9 +16,13 @@
 #include <fcntl.h>
 #include <unistd.h>
 #include <sys/stat.h>
+#include <ifaddrs.h>
+#include <netdb.h>
+#include <arpa/inet.h>
 
 #define ERROR_FILE_NOT_FOUND 2
 #define ERROR_INVALID_HANDLE 6
+#define ERROR_BAD_NETPATH 53
 #define ERROR_LOGON_FAILURE 1326
 #define CREATE_NEW_CONSOLE 0x10
 
@@ -253,4 +260,76 @@ int CreateProcessAsUserW(void *token, const uint16_t *application, uint16_t *com
     info->dwProcessId = (uint32_t)pid;
     info->dwThreadId = (uint32_t)pid;
     return 1;
+}
+
+/* The NETRESOURCEW the parts pass: four ints, then four UTF-16 strings. */
+typedef struct { int32_t dwScope, dwType, dwDisplayType, dwUsage; uint16_t *lpLocalName, *lpRemoteName, *lpComment, *lpProvider; } NETRESOURCEW;
+
+/* Whether a host name or address is this machine. */
+static int this_machine(const char *host)
+{
+    char name[256] = "";
+    struct ifaddrs *list, *a;
+    struct addrinfo *found = NULL, *i;
+    int mine = !strcasecmp(host, ".") || !strcasecmp(host, "localhost") || !strncmp(host, "127.", 4);
+    gethostname(name, sizeof name);
+    mine = mine || !strcasecmp(host, name);
+    if (!mine && getaddrinfo(host, NULL, NULL, &found) == 0 && getifaddrs(&list) == 0) {
+        for (i = found; i && !mine; i = i->ai_next)
+            for (a = list; a && !mine; a = a->ifa_next) {
+                char x[INET6_ADDRSTRLEN] = "", y[INET6_ADDRSTRLEN] = "";
+                if (!a->ifa_addr || a->ifa_addr->sa_family != i->ai_family) continue;
+                getnameinfo(a->ifa_addr, i->ai_addrlen, x, sizeof x, NULL, 0, NI_NUMERICHOST);
+                getnameinfo(i->ai_addr, i->ai_addrlen, y, sizeof y, NULL, 0, NI_NUMERICHOST);
+                mine = !strcmp(x, y) || !strncmp(y, "127.", 4);
+            }
+        freeifaddrs(list);
+    }
+    if (found) freeaddrinfo(found);
+    return mine;
+}
+
+/* "\\host\share..." to host and share (the share's folder name). */
+static int unc(const char *path, char *host, char *share)
+{
+    const char *h = path + 2, *e;
+    if (strncmp(path, "\\\\", 2) || !(e = strchr(h, '\\'))) return 0;
+    snprintf(host, 256, "%.*s", (int)(e - h), h);
+    snprintf(share, 256, "%.*s", (int)strcspn(e + 1, "\\"), e + 1);
+    return 1;
+}
+
+int WNetAddConnection2W(NETRESOURCEW *resource, const uint16_t *password, const uint16_t *user, int flags)
+{
+    char *path = narrow(resource->lpRemoteName), *account = narrow(user), *secret = narrow(password);
+    char host[256], share[256], folder[4096], link[300];
+    char *slash = account ? strchr(account, '\\') : NULL;
+    const char *run = getenv("RUN_DIR");
+    void *token = NULL;
+    int result = 0;
+    (void)flags;
+    if (slash) *slash = 0;
+    if (!path || !unc(path, host, share) || !this_machine(host) || !run) result = ERROR_BAD_NETPATH;
+    else if (!LogonUser(slash ? slash + 1 : account, slash ? account : "", secret, 0, 0, &token)) result = ERROR_LOGON_FAILURE;
+    else {
+        CloseHandle(token);
+        snprintf(folder, sizeof folder, "%s/%s", run, share);
+        mkdir(folder, 0755);
+        snprintf(link, sizeof link, "/%s", host);
+        unlink(link);
+        if (symlink(run, link)) result = ERROR_BAD_NETPATH;
+    }
+    free(path); free(account); free(secret);
+    return result;
+}
+
+int WNetCancelConnection2(const char *name, int flags, int force)
+{
+    char host[256], share[256], link[300];
+    struct stat st;
+    (void)flags; (void)force;
+    if (!name || !unc(name, host, share)) return ERROR_BAD_NETPATH;
+    snprintf(link, sizeof link, "/%s", host);
+    if (lstat(link, &st) == 0 && S_ISLNK(st.st_mode)) unlink(link);
+    return 0;
 }
