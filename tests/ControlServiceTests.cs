@@ -113,10 +113,10 @@ namespace Program.Tests
             key.ImportParameters(((RSA)certificate.PrivateKey).ExportParameters(true));
             try
             {
-                Assert.Equal(0, Runner.DriveWith(new[] { "HOME", home }, run, "ElbeTix.exe", Form, out _,
+                int exit = Runner.DriveWith(new[] { "HOME", home }, run, "ElbeTix.exe", Form, out string output,
                     "wait Visible True", "set checkBoxSSL.Checked True", "set radioButtonUserCert.Checked True", "wait Name CertificateSelection",
-                    "set certificateList.SelectedIndex 0", "click ok_Click", "wait Name ServerInstallation", "exit"
-                ));
+                    "set certificateList.SelectedIndex 0", "click ok_Click", "wait Name ServerInstallation", "exit");
+                Assert.True(exit == 0, output + Runner.EventLog(run));
                 Assert.True(File.Exists(Path.Combine(run, "install", "data", "server.keystore")));
                 Assert.True(File.Exists(Path.Combine(run, "install", "data", "trust.keystore")));
             }

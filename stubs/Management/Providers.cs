@@ -185,7 +185,9 @@ namespace System.Management
                     if (end <= 0) end = command.Length;
                     string program = command.Substring(0, end).Trim('"');
                     if (Regex.IsMatch(program, @"^[A-Za-z]:\\")) program = Path.Combine(Drive(program), program.Substring(3).Replace('\\', '/'));
-                    var start = new ProcessStartInfo(program, command.Substring(end).Trim());
+                    // The started program finds the product's assemblies where the caller's are (this machine's install).
+                    var start = new ProcessStartInfo(program, command.Substring(end).Trim()) { UseShellExecute = false };
+                    start.EnvironmentVariables["MONO_PATH"] = AppDomain.CurrentDomain.BaseDirectory;
                     object folder;
                     // Without CurrentDirectory the program runs in its own folder (on Windows, in WMI's: the program
                     // finds its files by its own location, which Mono gives without backslashes).

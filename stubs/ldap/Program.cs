@@ -1,4 +1,4 @@
-// Stand-in for Active Directory's simple bind by account name: AD takes "DOMAIN\user" (or user@domain) as the bind name, slapd
+// Stand-in for Active Directory's simple bind by account name: AD takes "DOMAIN\user", user@domain or user as the bind name, slapd
 // only takes DNs. This front listens on 127.0.0.1:<port> and passes each connection on to slapd at <slapd port>, answering a
 // bind by account name itself: success when DOMAIN\user|password is a line of <accounts file> (the sign-in stand-in's list),
 // invalidCredentials (49) otherwise; the connection then searches slapd anonymously. Other binds go on to slapd.
@@ -66,7 +66,7 @@ namespace LdapFront
                         string name = Encoding.UTF8.GetString(message, nameStart, nameLength);
                         int passwordStart = Header(message, nameStart + nameLength, out int passwordLength);
                         string password = Encoding.UTF8.GetString(message, passwordStart, passwordLength);
-                        if (name.Contains("\\") || name.Contains("@"))
+                        if (name.Length > 0 && !name.Contains("="))
                         {
                             byte result = Known(name, password) ? (byte)0 : (byte)49;
                             byte[] op = { 0x61, 0x07, 0x0a, 0x01, result, 0x04, 0x00, 0x04, 0x00 };
@@ -87,8 +87,10 @@ namespace LdapFront
         static bool Known(string name, string password)
         {
             if (name.Contains("@")) name = name.Substring(name.IndexOf('@') + 1).Split('.')[0] + "\\" + name.Substring(0, name.IndexOf('@'));
-            return File.ReadAllLines(accounts).Any(line => line.Equals(name + "|" + password, StringComparison.OrdinalIgnoreCase)
-                && line.EndsWith("|" + password, StringComparison.Ordinal));
+            // A name without a domain is an account of the domain the stand-in serves, whatever its domain.
+            return File.ReadAllLines(accounts).Any(line => line.EndsWith("|" + password, StringComparison.Ordinal)
+                && (line.Equals(name + "|" + password, StringComparison.OrdinalIgnoreCase)
+                    || !name.Contains("\\") && line.EndsWith("\\" + name + "|" + password, StringComparison.OrdinalIgnoreCase)));
         }
 
         /// <summary>Skips a BER tag and length at offset; gives where the content starts and its length.</summary>

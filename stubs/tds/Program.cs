@@ -1,5 +1,6 @@
 // Stand-in for SQL Server: a TDS 7.4 endpoint on 127.0.0.1 that runs each statement on a SQLite database per catalog
-// (Mono.Data.Sqlite). Logins and databases come from a seed file (lines "login <name> <password>" and "database <name>");
+// (Mono.Data.Sqlite). Logins and databases come from a seed file (lines "login <name> <password>" and "database <name>
+// [<SQL script beside the seed file, run when the database is made>]"); columns declared uniqueidentifier are GUIDs;
 // a wrong password or an unknown database gets SQL Server's login error 18456 / 4060. Only SQL Server authentication is
 // offered. A few T-SQL spellings the parts use are turned into SQLite ones (master.dbo.sysdatabases, SERVERPROPERTY,
 // CONNECTIONPROPERTY, CONVERT). Usage: TdsServer.exe <port> <seed file> <data folder> [<host name of this machine>, also answered]
@@ -33,7 +34,12 @@ namespace TdsServer
             {
                 string[] part = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
                 if (part.Length == 3 && part[0] == "login") logins[part[1]] = part[2];
-                if (part.Length == 2 && part[0] == "database" && !databases.Contains(part[1], StringComparer.OrdinalIgnoreCase)) databases.Add(part[1]);
+                if (part.Length >= 2 && part[0] == "database" && !databases.Contains(part[1], StringComparer.OrdinalIgnoreCase))
+                {
+                    databases.Add(part[1]);
+                    if (part.Length == 3 && !File.Exists(Path.Combine(data, part[1].ToLowerInvariant() + ".db")))
+                        using (var database = Open(part[1])) Execute(database, File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args[1])), part[2])));
+                }
             }
             using (var master = Open("master"))
             {
@@ -236,6 +242,16 @@ namespace TdsServer
                         }
                         return unicode ? Encoding.Unicode.GetString(bytes) : Encoding.UTF8.GetString(bytes);
                     }
+                case 0x24:
+                    {
+                        at++;
+                        int length = m[at++];
+                        if (length == 0) return DBNull.Value;
+                        byte[] bytes = new byte[16];
+                        Array.Copy(m, at, bytes, 0, 16);
+                        at += 16;
+                        return new Guid(bytes).ToString();
+                    }
                 case 0x26:
                     {
                         at++;
@@ -279,6 +295,9 @@ namespace TdsServer
                         // Integers come back as int, as SQL Server's COUNT and CONVERT(int) do, unless a value needs bigint.
                         int[] size = integer.Select((isInteger, i) => !isInteger ? 0
                             : rows.Any(r => !(r[i] is DBNull) && (Convert.ToInt64(r[i]) > int.MaxValue || Convert.ToInt64(r[i]) < int.MinValue)) ? 8 : 4).ToArray();
+                        // A column declared uniqueidentifier comes back as one (size 16).
+                        for (int i = 0; i < size.Length; i++)
+                            if (reader.GetDataTypeName(i).Equals("uniqueidentifier", StringComparison.OrdinalIgnoreCase)) size[i] = 16;
                         reply.Columns(Enumerable.Range(0, reader.FieldCount).Select(i => reader.GetName(i)).ToArray(), size);
                         foreach (object[] row in rows) reply.Row(row, size);
                         reply.Done(0x10, rows.Count);
@@ -373,7 +392,8 @@ namespace TdsServer
             {
                 Int(0);
                 UShort(0x0001 | 0x0008);
-                if (integer[i] > 0) { Byte(0x26); Byte(integer[i]); }
+                if (integer[i] == 16) { Byte(0x24); Byte(16); }
+                else if (integer[i] > 0) { Byte(0x26); Byte(integer[i]); }
                 else { Byte(0xE7); UShort(8000); Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }); }
                 BVarChar(names[i]);
             }
@@ -384,7 +404,12 @@ namespace TdsServer
             Byte(0xD1);
             for (int i = 0; i < row.Length; i++)
             {
-                if (integer[i] > 0)
+                if (integer[i] == 16)
+                {
+                    if (row[i] is DBNull) Byte(0);
+                    else { Byte(16); Bytes(Guid.Parse(Convert.ToString(row[i])).ToByteArray()); }
+                }
+                else if (integer[i] > 0)
                 {
                     if (row[i] is DBNull) Byte(0);
                     else if (integer[i] == 4) { Byte(4); Bytes(BitConverter.GetBytes(Convert.ToInt32(row[i]))); }

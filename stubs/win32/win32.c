@@ -6,7 +6,10 @@
  * GetGuiResources: processes here hold no Windows GDI or USER objects, so the count is 0.
  * WNetAddConnection2W connects a share \\host\X$ of this machine (any other host is not on the network: ERROR_BAD_NETPATH) for
  * an account of the list (else ERROR_LOGON_FAILURE): the share is the folder X$ of the run folder (RUN_DIR), which Mono reaches
- * as //host/X$, so /host is made a link to the run folder until WNetCancelConnection2 ends the connection. */
+ * as //host/X$, so /host is made a link to the run folder until WNetCancelConnection2 ends the connection; \\host alone
+ * (no share) only checks the account.
+ * DuplicateToken gives, for a sign-in token, the token Mono's WindowsIdentity takes on Linux, a user id: this process's own, as the
+ * accounts of the list are not users of this machine (impersonating one keeps this process's identity). */
 #include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -293,9 +296,10 @@ static int this_machine(const char *host)
 static int unc(const char *path, char *host, char *share)
 {
     const char *h = path + 2, *e;
-    if (strncmp(path, "\\\\", 2) || !(e = strchr(h, '\\'))) return 0;
+    if (strncmp(path, "\\\\", 2)) return 0;
+    if (!(e = strchr(h, '\\'))) e = h + strlen(h);
     snprintf(host, 256, "%.*s", (int)(e - h), h);
-    snprintf(share, 256, "%.*s", (int)strcspn(e + 1, "\\"), e + 1);
+    snprintf(share, 256, "%.*s", *e ? (int)strcspn(e + 1, "\\") : 0, *e ? e + 1 : e);
     return 1;
 }
 
@@ -311,8 +315,7 @@ int WNetAddConnection2W(NETRESOURCEW *resource, const uint16_t *password, const 
     if (slash) *slash = 0;
     if (!path || !unc(path, host, share) || !this_machine(host) || !run) result = ERROR_BAD_NETPATH;
     else if (!LogonUser(slash ? slash + 1 : account, slash ? account : "", secret, 0, 0, &token)) result = ERROR_LOGON_FAILURE;
-    else {
-        CloseHandle(token);
+    else if (CloseHandle(token) && *share) {
         snprintf(folder, sizeof folder, "%s/%s", run, share);
         mkdir(folder, 0755);
         snprintf(link, sizeof link, "/%s", host);
@@ -332,4 +335,13 @@ int WNetCancelConnection2(const char *name, int flags, int force)
     snprintf(link, sizeof link, "/%s", host);
     if (lstat(link, &st) == 0 && S_ISLNK(st.st_mode)) unlink(link);
     return 0;
+}
+
+int DuplicateToken(void *token, int level, void **duplicate)
+{
+    Handle *h = token;
+    (void)level;
+    if (!h || h->magic != HANDLE_MAGIC) { errno = ERROR_INVALID_HANDLE; return 0; }
+    *duplicate = (void *)(intptr_t)getuid();
+    return 1;
 }

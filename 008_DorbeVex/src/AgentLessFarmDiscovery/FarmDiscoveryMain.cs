@@ -10,6 +10,7 @@ using System.IO;
 using System.Net;
 using System.DirectoryServices.ActiveDirectory;
 using System.Threading;
+using LogonUserW;
 
 namespace AgentLessFarmDiscovery
 {
@@ -92,7 +93,7 @@ namespace AgentLessFarmDiscovery
                     }
 
                     XmlElement DiscoveryFarm = null;
-                    DomainGroupInfo dGInfo = new DomainGroupInfo(groupName1, userName, domainName, localIpAddress, dnsName, password);
+                    DomainGroupInfo dGInfo = new DomainGroupInfo(userName, password, domainName, localIpAddress, dnsName, groupName1);
                     dGInfo.LoadGroup(ref error, dnsName, domainName, ref DiscoveryFarm);
                     if (!error)
                     {
