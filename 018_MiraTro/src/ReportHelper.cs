@@ -7,6 +7,7 @@ using Microsoft.Reporting.WinForms;
 using System.Reflection;
 using System.ComponentModel;
 using System.Xml.Serialization;
+using MiraTro.dtos;
 namespace MiraTro
 {
     /// <summary>

@@ -4637,7 +4637,9 @@ namespace ElbeTix
                 p.StartInfo.FileName = GetParameter.installpath() + "/JRE/bin/java.exe";
                 p.StartInfo.Arguments = "-jar \"" + GetParameter.installpath() + "/JRE/lib/ExportCert.jar\" ";
                 p.StartInfo.Arguments += " \"" + GetParameter.installpath() + "/data/\" ";
-                p.StartInfo.Arguments += " " + KeyStorePassword;
+                // On Unix, Mono splits the arguments as a shell does, where a backslash (one of the password's
+                // characters) escapes the next character, so it is doubled there.
+                p.StartInfo.Arguments += " " + (System.IO.Path.DirectorySeparatorChar == '/' ? KeyStorePassword.Replace("\\", "\\\\") : KeyStorePassword);
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
@@ -4698,7 +4700,9 @@ namespace ElbeTix
                 p.StartInfo.FileName = GetParameter.installpath() + "/JRE/bin/java.exe";
                 p.StartInfo.Arguments = "-jar \"" + GetParameter.installpath() + "/JRE/lib/ExportCert.jar\" ";
                 p.StartInfo.Arguments += " \"" + GetParameter.installpath() + "/WasCE/var/security/keystores/\" ";
-                p.StartInfo.Arguments += " " + KeyStorePasswordHttps;
+                // On Unix, Mono splits the arguments as a shell does, where a backslash (one of the password's
+                // characters) escapes the next character, so it is doubled there.
+                p.StartInfo.Arguments += " " + (System.IO.Path.DirectorySeparatorChar == '/' ? KeyStorePasswordHttps.Replace("\\", "\\\\") : KeyStorePasswordHttps);
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
