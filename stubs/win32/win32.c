@@ -278,14 +278,17 @@ static int this_machine(const char *host)
     gethostname(name, sizeof name);
     mine = mine || !strcasecmp(host, name);
     if (!mine && getaddrinfo(host, NULL, NULL, &found) == 0 && getifaddrs(&list) == 0) {
-        for (i = found; i && !mine; i = i->ai_next)
+        for (i = found; i && !mine; i = i->ai_next) {
+            char y[INET6_ADDRSTRLEN] = "";
+            getnameinfo(i->ai_addr, i->ai_addrlen, y, sizeof y, NULL, 0, NI_NUMERICHOST);
+            mine = !strncmp(y, "127.", 4);
             for (a = list; a && !mine; a = a->ifa_next) {
-                char x[INET6_ADDRSTRLEN] = "", y[INET6_ADDRSTRLEN] = "";
+                char x[INET6_ADDRSTRLEN] = "";
                 if (!a->ifa_addr || a->ifa_addr->sa_family != i->ai_family) continue;
                 getnameinfo(a->ifa_addr, i->ai_addrlen, x, sizeof x, NULL, 0, NI_NUMERICHOST);
-                getnameinfo(i->ai_addr, i->ai_addrlen, y, sizeof y, NULL, 0, NI_NUMERICHOST);
-                mine = !strcmp(x, y) || !strncmp(y, "127.", 4);
+                mine = !strcmp(x, y);
             }
+        }
         freeifaddrs(list);
     }
     if (found) freeaddrinfo(found);
