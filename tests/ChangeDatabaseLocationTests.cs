@@ -11,7 +11,7 @@ namespace Program.Tests
         public void ConfirmMovesTheChangedLocationAndRestartsTheServices()
         {
             string run = Runner.NewRunDir();
-            string data = Path.Combine(run, "install", "ZeusData", "data");
+            string data = Path.Combine(Runner.Manager(run), "ZeusData", "data");
             string moved = Path.Combine(run, "newdata");
             StartServiceTests.Service(run, "NorreZoControl", "NorreZo Control Service", "4");
 

@@ -30,6 +30,12 @@ namespace Program.Tests
             return dir;
         }
 
+        /// <summary>The manager's install path (NorreZo5 installpath) in a run folder: stubs/run links it to install/.</summary>
+        public static string Manager(string runDir)
+        {
+            return Path.Combine(runDir, "ralmeno", "NorreZo5", "Manager");
+        }
+
         /// <summary>The folder of a registry key in the run's Mono registry (HKLM), as Mono keeps it: lower case.</summary>
         public static string RegistryKey(string runDir, string key)
         {

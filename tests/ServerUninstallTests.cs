@@ -52,6 +52,8 @@ namespace Program.Tests
             Assert.Contains("JobService=\"0\" AuditorService=\"0\" MediaService=\"0\" WFEService=\"0\" SearchService=\"1\" ReportService=\"0\" ReportDB=\"0\" NorreZoOtherDBServer=\"0\"", config);
             Assert.True(File.Exists(Install(run, "license.txt")));
             Assert.False(File.Exists(Install(run, "readme.txt")));
+            Assert.False(File.Exists(Install(run, "ZeusJob", "etc", "zeus-job.properties")));
+            Assert.True(File.Exists(Install(run, "ZeusSearch", "etc", "zeus-search.properties")));
             Assert.False(Directory.Exists(Install(run, "api")));
             Assert.False(File.Exists(Path.Combine(run, "windows", "SysWow64", "tsmapi.dll")));
             Assert.False(Directory.Exists(Path.GetDirectoryName(tools)));

@@ -1487,23 +1487,23 @@ namespace ServerUninstall
                     // chosen tree contain the same name, so the whole tree is walked. A folder
                     // matching none of the five names is never entered. IndexOf here is
                     // case-sensitive and requires the name past position 0.
-                    if (D.IndexOf(@"NorreZo5\Manager\ZeusJob") > 0&&JobServiceChoose)
+                    if (D.Replace('/', '\\').IndexOf(@"NorreZo5\Manager\ZeusJob") > 0&&JobServiceChoose)
                     {
                         LoadFiles(D);
                     }
-                    if (D.IndexOf(@"NorreZo5\Manager\ZeusMedia") > 0&&MediaServiceChoose)
+                    if (D.Replace('/', '\\').IndexOf(@"NorreZo5\Manager\ZeusMedia") > 0&&MediaServiceChoose)
                     {
                         LoadFiles(D);
                     }
-                    if (D.IndexOf(@"NorreZo5\Manager\ZeusSearch") > 0&&SearchServiceChoose)
+                    if (D.Replace('/', '\\').IndexOf(@"NorreZo5\Manager\ZeusSearch") > 0&&SearchServiceChoose)
                     {
                         LoadFiles(D);
                     }
-                    if (D.IndexOf(@"NorreZo5\Manager\WasCE") > 0&&WebServiceChoose)
+                    if (D.Replace('/', '\\').IndexOf(@"NorreZo5\Manager\WasCE") > 0&&WebServiceChoose)
                     {
                         LoadFiles(D);
                     }
-                    if (D.IndexOf(@"NorreZo5\Manager\ZeusAudit") > 0&&AuditServiceChoose)
+                    if (D.Replace('/', '\\').IndexOf(@"NorreZo5\Manager\ZeusAudit") > 0&&AuditServiceChoose)
                     {
                         LoadFiles(D);
                     }
