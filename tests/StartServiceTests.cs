@@ -38,7 +38,7 @@ namespace Program.Tests
             Assert.Null(Runner.GetRegistry(run, Services + "NorreZoAuditor", "Transitions"));
             Assert.Null(Runner.GetRegistry(run, Services + "NorreZoMedia", "Transitions"));
             Assert.Contains("norrezo media service failed to start", Runner.EventLog(run));
-            Assert.Equal(Path.Combine(run, "install") + "/wasce\\index.html", File.ReadAllText(Path.Combine(run, "explorer.log")).Trim());
+            Assert.Equal(Runner.Manager(run) + "/wasce\\index.html", File.ReadAllText(Path.Combine(run, "explorer.log")).Trim());
         }
 
         [Fact]
@@ -79,7 +79,7 @@ namespace Program.Tests
 
             foreach (string name in new[] { "TSMSPControl", "TSMSPMedia", "TSMSPWeb", "TSMSPSearch" })
                 Assert.Equal("Running", Runner.GetRegistry(run, StartServiceTests.Services + name, "Transitions"));
-            Assert.True(File.Exists(Path.Combine(run, "explorer.log")));
+            Assert.Equal(Runner.Manager(run) + "/wasce\\index.html", File.ReadAllText(Path.Combine(run, "explorer.log")).Trim());
         }
     }
 }

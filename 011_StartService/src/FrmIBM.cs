@@ -339,8 +339,8 @@ namespace StartService
             // The page path is built by plain concatenation, so GetParameter.path must end with a
             // path separator. Example: a path of "C:\App\" gives "C:\App\wasce\index.html".
             // Passing the .html file to explorer opens it with the default handler for that file
-            // type.
-            System.Diagnostics.Process.Start("explorer", GetParameter.path + "wasce\\index.html");
+            // type. The path is quoted so that it reaches explorer as one argument.
+            System.Diagnostics.Process.Start("explorer", "\"" + GetParameter.path + "wasce\\index.html\"");
             // This ends the whole application from the worker thread. Every form closes, whatever
             // each service's outcome was.
             Application.Exit();

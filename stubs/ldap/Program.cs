@@ -1,12 +1,15 @@
 // Stand-in for Active Directory's simple bind by account name: AD takes "DOMAIN\user", user@domain or user as the bind name, slapd
-// only takes DNs. This front listens on 127.0.0.1:<port> and passes each connection on to slapd at <slapd port>, answering a
+// only takes DNs. This front listens on <port> at 127.0.0.1 and this machine's IPv4 addresses (a domain member reaches the
+// controller at its address) and passes each connection on to slapd at <slapd port>, answering a
 // bind by account name itself: success when DOMAIN\user|password is a line of <accounts file> (the sign-in stand-in's list),
 // invalidCredentials (49) otherwise; the connection then searches slapd anonymously. Other binds go on to slapd.
 // Usage: LdapFront.exe <port> <slapd port> <accounts file>
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -20,12 +23,25 @@ namespace LdapFront
         static void Main(string[] args)
         {
             accounts = args[2];
-            var listener = new TcpListener(IPAddress.Loopback, int.Parse(args[0]));
-            listener.Start();
+            var addresses = new List<IPAddress> { IPAddress.Loopback };
+            foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
+                if (adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                    addresses.AddRange(adapter.GetIPProperties().UnicastAddresses.Select(a => a.Address).Where(a => a.AddressFamily == AddressFamily.InterNetwork));
+            foreach (IPAddress address in addresses)
+            {
+                var listener = new TcpListener(address, int.Parse(args[0]));
+                listener.Start();
+                new Thread(() => Accept(listener, int.Parse(args[1]))) { IsBackground = true }.Start();
+            }
+            Thread.Sleep(Timeout.Infinite);
+        }
+
+        static void Accept(TcpListener listener, int slapdPort)
+        {
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
-                var slapd = new TcpClient("127.0.0.1", int.Parse(args[1]));
+                var slapd = new TcpClient("127.0.0.1", slapdPort);
                 new Thread(() => Copy(slapd.GetStream(), client.GetStream(), client)) { IsBackground = true }.Start();
                 new Thread(() => Serve(client.GetStream(), slapd.GetStream(), slapd)) { IsBackground = true }.Start();
             }
