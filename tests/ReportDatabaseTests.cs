@@ -21,9 +21,14 @@ namespace Program.Tests
                     "set RCSQLDBHost.Text " + Environment.MachineName + "," + port, "set RCSQLDBName.Text NorreZo_ReportDB1",
                     "set RCSQLDBAuthentication.SelectedIndex 1", "set RCSQLDBUser.Text sa", "set RCSQLDBPassword.Text Sql@dmin1",
                     "click RCSQLDBNameTest_Click", "wait panelSQLConfig_Pic_NorreZoRight.Visible True",
+                    "set RCSQLDBPassword.Text wrong", "click RCSQLDBNameTest_Click", "wait Name ErrorForm", "print ErrorForm_LB_ErrorMessage.Text", "close",
+                    "wait Name ReportConfiguration", "set RCSQLDBAuthentication.SelectedIndex 0", "set RCSQLDBUser.Text NORREZO\\spadmin",
                     "set RCSQLDBPassword.Text wrong", "click RCSQLDBNameTest_Click", "wait Name ErrorForm", "print ErrorForm_LB_ErrorMessage.Text", "exit"));
 
-                Assert.StartsWith("ErrorForm_LB_ErrorMessage.Text=Login failed for user 'sa'.", output.Trim());
+                string[] errors = output.Trim().Split('\n');
+                Assert.StartsWith("ErrorForm_LB_ErrorMessage.Text=Login failed for user 'sa'.", errors[0]);
+                // A wrong Windows password is refused at the logon (ERROR_LOGON_FAILURE), before SQL Server is asked.
+                Assert.Equal("ErrorForm_LB_ErrorMessage.Text=" + new System.ComponentModel.Win32Exception(1326).Message, errors.Last());
             }
             finally
             {

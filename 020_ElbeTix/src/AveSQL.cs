@@ -1,5 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Data.SqlClient;
+using System.Runtime.InteropServices;
+using System.Security.Principal;
+using LogonUserW;
 
 namespace ElbeTix
 {
@@ -14,17 +18,23 @@ namespace ElbeTix
 
     /// <summary>
     /// Checks SQL Server databases and reads a server's name. Each call connects with integrated security, with a
-    /// Windows account (domain\user) or with a SQL Server login; a server that cannot be reached or refuses the login
-    /// throws SqlException.
+    /// Windows account (domain\user, logged on and impersonated while the connection opens; a refused logon throws
+    /// Win32Exception) or with a SQL Server login; a server that cannot be reached or refuses the login throws SqlException.
     /// </summary>
     public class AveSQL
     {
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool DuplicateToken(IntPtr token, int impersonationLevel, ref IntPtr duplicate);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr handle);
+
         /// <summary>
         /// True when the database exists on the server (integrated security).
         /// </summary>
         public static bool SQLcheck(string host, string database, EvtaBex log)
         {
-            return DatabaseExists(Connection(host, null, null, null), database, log);
+            return DatabaseExists(Connection(host, null, null), database, log);
         }
 
         /// <summary>
@@ -32,7 +42,10 @@ namespace ElbeTix
         /// </summary>
         public static bool SQLcheck(string host, string database, string user, string domain, string password, EvtaBex log)
         {
-            return DatabaseExists(Connection(host, user, domain, password), database, log);
+            using (Impersonate(user, domain, password))
+            {
+                return DatabaseExists(Connection(host, null, null), database, log);
+            }
         }
 
         /// <summary>
@@ -40,7 +53,7 @@ namespace ElbeTix
         /// </summary>
         public static bool SQLcheck(string host, string database, string sqlUser, string sqlPassword, EvtaBex log)
         {
-            return DatabaseExists(Connection(host, sqlUser, null, sqlPassword), database, log);
+            return DatabaseExists(Connection(host, sqlUser, sqlPassword), database, log);
         }
 
         /// <summary>
@@ -48,7 +61,7 @@ namespace ElbeTix
         /// </summary>
         public static string GetSQLAliasName(string host, EvtaBex log)
         {
-            return ServerName(Connection(host, null, null, null), log);
+            return ServerName(Connection(host, null, null), log);
         }
 
         /// <summary>
@@ -56,7 +69,10 @@ namespace ElbeTix
         /// </summary>
         public static string GetSQLAliasName(string host, string domain, string user, string password, EvtaBex log)
         {
-            return ServerName(Connection(host, user, domain, password), log);
+            using (Impersonate(user, domain, password))
+            {
+                return ServerName(Connection(host, null, null), log);
+            }
         }
 
         /// <summary>
@@ -64,25 +80,46 @@ namespace ElbeTix
         /// </summary>
         public static string GetSQLAliasName(string host, string sqlUser, string sqlPassword, EvtaBex log)
         {
-            return ServerName(Connection(host, sqlUser, null, sqlPassword), log);
+            return ServerName(Connection(host, sqlUser, sqlPassword), log);
         }
 
-        private static string Connection(string host, string user, string domain, string password)
+        private static string Connection(string host, string user, string password)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
             builder.DataSource = host;
             builder.InitialCatalog = "master";
             builder.ConnectTimeout = 15;
-            if (user == null || domain != null)
+            if (user == null)
             {
                 builder.IntegratedSecurity = true;
             }
-            if (user != null)
+            else
             {
-                builder.UserID = domain != null ? domain + "\\" + user : user;
+                builder.UserID = user;
                 builder.Password = password;
             }
             return builder.ConnectionString;
+        }
+
+        /// <summary>
+        /// Logs the Windows account domain\user on and impersonates it until the context is disposed.
+        /// </summary>
+        private static WindowsImpersonationContext Impersonate(string user, string domain, string password)
+        {
+            IntPtr token, duplicate = IntPtr.Zero;
+            // LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT; SecurityImpersonation.
+            if (WindowsLogon.LogonUser(user, domain, password, 2, 0, out token) == 0)
+            {
+                throw new Win32Exception(Marshal.GetLastWin32Error());
+            }
+            bool duplicated = DuplicateToken(token, 2, ref duplicate);
+            int error = Marshal.GetLastWin32Error();
+            CloseHandle(token);
+            if (!duplicated)
+            {
+                throw new Win32Exception(error);
+            }
+            return new WindowsIdentity(duplicate).Impersonate();
         }
 
         private static bool DatabaseExists(string connectionString, string database, EvtaBex log)

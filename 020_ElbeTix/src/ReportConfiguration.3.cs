@@ -278,8 +278,8 @@ namespace ElbeTix
                                         }
 
                                         string[] account = this.RCSQLDBUser.Text.ToString().Split('\\');
-                                        string username = account[0];
-                                        string domain = account[1];
+                                        string username = account[1];
+                                        string domain = account[0];
                                         string password = this.RCSQLDBPassword.Text.ToString();
 
                                         // The port is stripped here by the same rule as in the
@@ -433,8 +433,8 @@ namespace ElbeTix
                                         }
 
                                         string[] account = this.RCSQLDBAuditUser.Text.ToString().Split('\\');
-                                        string username = account[0];
-                                        string domain = account[1];
+                                        string username = account[1];
+                                        string domain = account[0];
                                         string password = this.RCSQLDBAuditPassword.Text.ToString();
 
                                         string host = this.RCSQLDBAuditHost.Text.ToString();

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace LogonUserW
 {
-    class WindowsLogon
+    public class WindowsLogon
     {
         [DllImportAttribute("advapi32.dll", SetLastError=true, ExactSpelling=false, EntryPoint="LogonUser", PreserveSig=true, CallingConvention=CallingConvention.Winapi), MethodImpl(MethodImplOptions.NoInlining)]
         public static extern int LogonUser(
