@@ -44,7 +44,7 @@ namespace ElbeTix
         {
             using (Impersonate(user, domain, password))
             {
-                return DatabaseExists(Connection(host, null, null), database, log);
+                return SQLcheck(host, database, log);
             }
         }
 
@@ -71,7 +71,7 @@ namespace ElbeTix
         {
             using (Impersonate(user, domain, password))
             {
-                return ServerName(Connection(host, null, null), log);
+                return GetSQLAliasName(host, log);
             }
         }
 
