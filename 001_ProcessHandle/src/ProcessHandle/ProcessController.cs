@@ -323,6 +323,7 @@ namespace ProcessHandle
         /// <param name="performanceProcessCollection">Represents the Collection of ROOT.CIMV2.Win32.PerfRawData_PerfProc_Process .</param>
         private void MatchProcess(ROOT.CIMV2.Win32.Process.ProcessCollection processCollection, ROOT.CIMV2.Win32.PerfRawData_PerfProc_Process.PerfRawData_PerfProc_ProcessCollection performanceProcessCollection)
         {
+            m_ProcessDictionary.Clear();
             if (processCollection != null &&
                 processCollection.Count != 0 &&
                 performanceProcessCollection != null &&
