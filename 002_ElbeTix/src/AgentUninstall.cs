@@ -868,7 +868,7 @@ namespace ElbeTix
                 }
             }
 
-            this.Close();
+            this.Invoke(new MethodInvoker(this.Close));
         }
 
         /// <summary>
@@ -1211,12 +1211,12 @@ namespace ElbeTix
                     DeleteFile();
                     RegReadWrite regVer = new RegReadWrite();
                     regVer.DeleteRegedit(myLog);
-                    buttonNext.Image = System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(rm.GetString("L0014", culture)));
+                    this.Invoke(new MethodInvoker(delegate { buttonNext.Image = System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(rm.GetString("L0014", culture))); }));
                     page = "panelFinish";
                     SetPanelInstEnable(false);
                     SetPanelFinishEnable(true);
-                    buttonCancel.Image = System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(rm.GetString("L0015", culture)));
-                    buttonNext.Image = System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(rm.GetString("L0016", culture)));
+                    SetButtonImage(rm.GetString("L0015", culture));
+                    this.Invoke(new MethodInvoker(delegate { buttonNext.Image = System.Drawing.Image.FromStream(assembly.GetManifestResourceStream(rm.GetString("L0016", culture))); }));
                     // Next is enabled again only here, after cleanup. buttonNext_Click disabled it
                     // when the uninstall began.
                     SetButtonEnable(true);
@@ -1271,6 +1271,7 @@ namespace ElbeTix
                         #endregion
                         #endregion
                     }
+                    reader.Close();
                 }
             }
             catch (System.Exception ex)
