@@ -286,7 +286,7 @@ namespace ElbeTix
 
                 case "panelInst":
                     SetbuttonPic(Image.FromStream(assembly.GetManifestResourceStream("ElbeTix.Pics.cancel_dis.png")), buttonCancel);
-                    SetButtonEn(true, buttonCancel);
+                    SetButtonEn(true, buttonNext);
                     page = "panelFinish";
                     SetPanelVisible(false, panelInst);
                     SetPanelVisible(true, panelFinish);
@@ -551,7 +551,7 @@ namespace ElbeTix
             this.panelWelcome.Name = "panelWelcome";
             this.panelWelcome.Size = new System.Drawing.Size(582, 430);
             this.panelWelcome.TabIndex = 28;
-            this.panelWelcome.Visible = false;
+            this.panelWelcome.Visible = true;
             // 
             // label3
             // 
