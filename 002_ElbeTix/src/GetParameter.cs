@@ -293,11 +293,11 @@ namespace ElbeTix
                     }
 
                     //get request
-                    byte[] xmlbyte = new byte[16 + sndata.Length];
+                    byte[] xmlbyte = new byte[16 + Encoding.UTF8.GetByteCount(sndata)];
                     xmlbyte[0] = 80;
-                    int xmllen = sndata.Length;
+                    int xmllen = xmlbyte.Length - 16;
                     xmlbyte[4] = (byte)(xmllen >> 24 & 0xff);
-                    xmlbyte[5] = (byte)(xmllen >> 26 & 0xff);
+                    xmlbyte[5] = (byte)(xmllen >> 16 & 0xff);
                     xmlbyte[6] = (byte)(xmllen >> 8 & 0xff);
                     xmlbyte[7] = (byte)(xmllen & 0xff);
 
