@@ -320,7 +320,7 @@ namespace ElbeTix
 
                 if (!singaleSql)
                 {
-                    key.DeleteSubKey(@"ralmeno\NorreZo5", false);
+                    hklm.DeleteSubKey(@"Software\ralmeno\NorreZo5", false);
                 }
 
                 RegistryKey key1 = localmachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall",true);
