@@ -78,7 +78,9 @@ namespace ElbeTix
             }
             catch (Exception )
             {
-               
+                if (socketClient != null)
+                    socketClient.Close();
+                throw;
             }
 
             return socketClient;
