@@ -25,13 +25,13 @@ namespace Program.Tests
         {
             string run = Runner.NewRunDir();
             Assert.Equal(0, Runner.Run(run, Exe, "0 norrezo.local 'NORREZO\\administrator' Passw0rd!", out string output));
-            Assert.Contains("<RemoteInstall error=\"false \" errMessage=\"\" path=\"", output);
+            Assert.Contains("<RemoteInstall error=\"false\" errMessage=\"\" path=\"", output);
             Assert.Equal("<RemoteInstallComputer name=\"WEB01\" dnsName=\"web01.norrezo.local\" OS=\"Windows Server 2008 R2 Enterprise\" servicePack=\"Service Pack 1\" systemVersion=\"6.1 (7601)\" domainName=\"NORREZO\" />",
                 Result(run).Element("RemoteInstallComputer").ToString());
 
             run = Runner.NewRunDir();
             Assert.Equal(0, Runner.Run(run, Exe, "0 norrezo.local 'NORREZO\\administrator' wrong", out output));
-            Assert.Contains("<RemoteInstall error=\"true \" errMessage=\"System failed to get information about computer [{0}]. Reason : {HostName}.\"", output);
+            Assert.Contains("<RemoteInstall error=\"true\" errMessage=\"System failed to get information about computer [{0}]. Reason : {HostName}.\"", output);
         }
 
         [Fact]

@@ -86,6 +86,8 @@ namespace SylaRa
 
         #region Check for a single instance
 
+        private static Mutex runFlag;
+
         /// <summary>
         /// Check whether an instance of GarsaRia is Running
         /// You can only run an istance of GarsaRia
@@ -98,7 +100,7 @@ namespace SylaRa
             bool creatNew;
             // The mutex name carries today's short date, so only runs started under the same date
             // string exclude each other. Only the process that creates the mutex may continue.
-            Mutex runFlag = new Mutex(true,
+            runFlag = new Mutex(true,
                 "GarsaRia_" + DateTime.Now.ToShortDateString().Replace('/', '_'),
                 out creatNew);
             return creatNew;
@@ -152,7 +154,7 @@ namespace SylaRa
                         else
                         {
                             Logger.Warn("Time out when waiting for file : [" + argument.ResultXML + "].");
-                            Logger.ToConsole("<RemoteInstall error=\"true\" errMessage=\"" + Utility.GetString("Time_Out_Ins") + "\" dnsName=\"" + argument.RemoteDNS + "\" finished=\"true\" />");
+                            Logger.ToConsole("<RemoteInstall error=\"true\" errMessage=\"" + Utility.GetString("Time_Out_Ins") + "\" dnsName=\"" + argument.RemoteDNS + "\" finished=\"" + finished.ToString().ToLower() + "\" />");
                         }
                     }
                     else
@@ -164,6 +166,7 @@ namespace SylaRa
                 catch (Exception e)
                 {
                     Logger.Error("Error occured on computer [" + argument.RemoteIP + "] while processing [" + GetProcedureType(args[0]) + "]. Message : [" + e.ToString() + "]");
+                    Logger.ToConsole("<RemoteInstall error=\"true\" errMessage=\"" + Utility.GetString("Unknown_Err_SSL") + "\" dnsName=\"" + argument.RemoteDNS + "\" finished=\"" + (i == xmlList.Count - 1).ToString().ToLower() + "\" />");
                 }
                 finally
                 {
@@ -566,7 +569,7 @@ namespace SylaRa
                     return;
                 }
             }
-            Logger.ToConsole("<RemoteInstall error=\"" + arg.HasError.ToString().ToLower() + " \" errMessage=\"" + GlobalEnv.ErrResult + "\" path=\"" + loadComputerPath + "\" />");
+            Logger.ToConsole("<RemoteInstall error=\"" + arg.HasError.ToString().ToLower() + "\" errMessage=\"" + GlobalEnv.ErrResult + "\" path=\"" + loadComputerPath + "\" />");
         }
     }
 
