@@ -46,7 +46,7 @@ namespace SylaRa
         {
             try
             {
-                RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ralmeno\NorreZo5", true);
+                RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ralmeno\NorreZo5", false);
                 // Ensures exactly one trailing backslash, e.g. "C:\X\\" becomes "C:\X\"; a missing
                 // key or value ends in the catch and yields an empty string.
                 return regKey.GetValue("installpath").ToString().TrimEnd('\\') + @"\";
