@@ -339,7 +339,7 @@ namespace ServerUninstall
 			CheckInstall.MEMORY_INFO meminfo = new CheckInstall.MEMORY_INFO();
 			CheckInstall.GlobalMemoryStatus(ref meminfo);
 			// Bytes to MB, e.g. 1073741824 / 1048576 = 1024.
-			return (int)meminfo.dwTotalPhys / 1048576;
+			return (int)(meminfo.dwTotalPhys / 1048576);
 		}//内存大小（MB）
 
 		static public int MemoryExtSize()
@@ -349,7 +349,7 @@ namespace ServerUninstall
 			CheckInstall.GlobalMemoryStatus(ref meminfo);
 
 
-			return (int)meminfo.dwAvailPhys / 1048576;
+			return (int)(meminfo.dwAvailPhys / 1048576);
 
 		}//内存剩余大小（MB）
 
@@ -558,7 +558,7 @@ namespace ServerUninstall
 								}
 							}
 
-							else
+							else if (osvi.dwMajorVersion == 4)
 							{
 								if ((((OSVERSIONINFOEX)osvi).wSuiteMask & VER_SUITE_ENTERPRISE) == VER_SUITE_ENTERPRISE)
 								{
