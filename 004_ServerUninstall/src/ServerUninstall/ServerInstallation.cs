@@ -1374,15 +1374,15 @@ namespace ServerUninstall
             // already "panelFinish", the next click closes the form. SetPro(100) comes last.
             try
             {
-                buttonNext.Image = System.Drawing.Image.FromStream
-                    (assembly.GetManifestResourceStream(rm.GetString("L0019", culture)));
-                buttonCancel.Image = System.Drawing.Image.FromStream
-                    (assembly.GetManifestResourceStream(rm.GetString("L0022", culture)));
+                SetbuttonNext(System.Drawing.Image.FromStream
+                    (assembly.GetManifestResourceStream(rm.GetString("L0019", culture))));
+                SetbuttonCancel(System.Drawing.Image.FromStream
+                    (assembly.GetManifestResourceStream(rm.GetString("L0022", culture))));
                 SetButtonEnable(false);
                 SetPanelInstEnable(false);
                 SetPanelFinishEnable(true);
-                buttonNext.Image = System.Drawing.Image.FromStream
-                    (assembly.GetManifestResourceStream(rm.GetString("L0021", culture)));
+                SetbuttonNext(System.Drawing.Image.FromStream
+                    (assembly.GetManifestResourceStream(rm.GetString("L0021", culture))));
                 SetButtonEnable(true);
                 SetPro(100);
             }
@@ -1807,7 +1807,7 @@ namespace ServerUninstall
             catch (Exception ex)
             {
                 mylog.Error(log.GetString("L026", culture), ex);
-                this.Dispose();
+                myEventWaitHandle.Set();
             }
         }
 
