@@ -17,7 +17,7 @@ namespace Program.Tests
 
             Assert.Equal(0, Runner.Drive(run, "ChangeDatabaseLocation.exe", Form, out string output,
                 "wait Visible True", "print tb_data.Text", "print abtn_browser_report.Enabled", "print abtn_confirm.Enabled",
-                "set fbDialog.SelectedPath " + moved, "click abtn_browser_data_Click", "close", "wait tb_data.Text " + moved,
+                "set fbDialog.SelectedPath " + moved, "click abtn_browser_data_Click", "set DialogResult OK", "wait tb_data.Text " + moved,
                 "print abtn_confirm.Enabled", "click abtn_confirm_Click", "wait buttonOK.Enabled True", "click buttonOK_Click",
                 "click abtn_cancel_Click"));
 

@@ -162,7 +162,10 @@ namespace ChangeDatabaseLocation
 
         private void abtn_browser_data_Click(object sender, EventArgs e)
         {
-            this.fbDialog.ShowDialog();
+            if (this.fbDialog.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             // The length check rejects empty paths and drive roots such as "C:\" (3 characters).
             // Backslashes become forward slashes, so "D:\Data" is stored as "D:/Data".
@@ -174,7 +177,10 @@ namespace ChangeDatabaseLocation
 
         private void abtn_browser_log_Click(object sender, EventArgs e)
         {
-            this.fbDialog.ShowDialog();
+            if (this.fbDialog.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             if (fbDialog.SelectedPath != "" && fbDialog.SelectedPath.Length > 3)
             {
@@ -184,7 +190,10 @@ namespace ChangeDatabaseLocation
 
         private void abtn_browser_report_Click(object sender, EventArgs e)
         {
-            this.fbDialog.ShowDialog();
+            if (this.fbDialog.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             if (fbDialog.SelectedPath != "" && fbDialog.SelectedPath.Length > 3)
             {

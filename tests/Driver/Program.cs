@@ -12,7 +12,7 @@ namespace Driver
     ///   wait path value   waits until path reads value      print path   writes path's value on stdout
     ///   set path value    sets path to value                click name   invokes the form's handler name(sender, e)
     ///   close             closes the topmost form                exit         ends the program
-    /// A path is fields and properties from the form, such as tb_data.Text or fbDialog.SelectedPath.
+    /// A path is fields and properties from the form, such as tb_data.Text or fbDialog.SelectedPath; an enumeration value is set by name.
     /// </summary>
     static class Program
     {
@@ -99,18 +99,23 @@ namespace Driver
                 if (field != null)
                 {
                     if (!set) return field.GetValue(target);
-                    field.SetValue(target, Convert.ChangeType(value, field.FieldType));
+                    field.SetValue(target, ConvertTo(value, field.FieldType));
                     return null;
                 }
                 PropertyInfo property = type.GetProperty(name, Any | BindingFlags.DeclaredOnly);
                 if (property != null)
                 {
                     if (!set) return property.GetValue(target, null);
-                    property.SetValue(target, Convert.ChangeType(value, property.PropertyType), null);
+                    property.SetValue(target, ConvertTo(value, property.PropertyType), null);
                     return null;
                 }
             }
             throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        static object ConvertTo(string value, Type type)
+        {
+            return type.IsEnum ? Enum.Parse(type, value) : System.Convert.ChangeType(value, type);
         }
     }
 }
