@@ -264,7 +264,7 @@ namespace ChangeDatabaseLocation
                 do
                 {
                     rtn += proc.StandardOutput.ReadLine();
-                } while (!proc.HasExited);
+                } while (!proc.StandardOutput.EndOfStream);
 
                 return rtn.Trim();//trim the blank of string
             }
