@@ -73,8 +73,9 @@ namespace ChangeDatabaseLocation
                      (line.IndexOf(":") > 0 && line.IndexOf("ESTABLISHED") > 0))
                 {
 
-                    string a = line.Substring(line.IndexOf(":"), 7);
-                    if (a.IndexOf(":" + port) >= 0)
+                    string[] parts = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    string a = parts.Length > 1 ? parts[1].Substring(parts[1].LastIndexOf(":") + 1) : "";
+                    if (a == port)
                     {
                         line = port;
                         break;
