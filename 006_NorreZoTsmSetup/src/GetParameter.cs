@@ -18,9 +18,9 @@ namespace NorreZoTsmSetup
             public uint dwOemId;
             //用于同时表示OEM标识、系统体系结构和处理器级别
             public uint dwPageSize;  //处理器的页面大小和大小写-敏感型系统中处理器粒度
-            public uint lpMinimumApplicationAddress;   //应用程序和DLL的最小(低)内存地址
-            public uint lpMaximumApplicationAddress;     //应用程序和DLL的最大(高)内存地址
-            public uint dwActiveProcessorMask;   //启用处理器的掩码。如果某一位被置位了，则可以在系统上执行相应的处理器
+            public UIntPtr lpMinimumApplicationAddress;   //应用程序和DLL的最小(低)内存地址
+            public UIntPtr lpMaximumApplicationAddress;     //应用程序和DLL的最大(高)内存地址
+            public UIntPtr dwActiveProcessorMask;   //启用处理器的掩码。如果某一位被置位了，则可以在系统上执行相应的处理器
             public uint dwNumberOfProcessors;  //系统上处理器的数量
             public uint dwProcessorType;     //系统使用的处理器类型
             public uint dwAllocationGranularity;     //Win32虚拟内存保留时预定的起始地址的粒度
