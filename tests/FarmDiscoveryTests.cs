@@ -55,7 +55,7 @@ namespace Program.Tests
         public void ListsTheDomainComputersTheQueryFileAsksFor()
         {
             string run = Runner.NewRunDir();
-            File.WriteAllText(Path.Combine(run, "query.xml"), "<DomainConditions type=\"1\"><DomainCondition type=\"2\" condition=\"0\" value=\"Windows Server 2008\"/></DomainConditions>");
+            File.WriteAllText(Path.Combine(run, "query.xml"), "<DomainConditions type=\"1\"><DomainCondition type=\"2\" condition=\"0\" value=\"Windows Server 20\"/><DomainCondition type=\"6\" condition=\"3\" value=\"SQL01\"/></DomainConditions>");
             XElement farm = Discover(run, "0 norrezo.local 'NORREZO\\query.xml' administrator 'Passw0rd!'");
             Assert.Equal("<DiscoveryFarmDomain><DiscoveryFarmComputer name=\"WEB01\" dnsName=\"web01.norrezo.local\" OS=\"Windows Server 2008 R2 Enterprise\" servicePack=\"Service Pack 1\" systemVersion=\"6.1 (7601)\" domainName=\"NORREZO\" /></DiscoveryFarmDomain>",
                 farm.ToString(SaveOptions.DisableFormatting));

@@ -254,14 +254,15 @@ namespace AgentLessFarmDiscovery
                 // NotEqual condition
                 case "3":
                     {
-                        strCondition.Insert(1, "!");
+                        strCondition.Insert(1, "!(");
                         strCondition.Append(searchValue);
                         if (searchField.Equals("6"))
                         {
                             // Excludes the name with and without "$": value "web" gives
-                            // "(!samAccountName=web)(!samAccountName=web$)".
-                            strCondition.Append(")(!samAccountName=" + searchValue + "$");
+                            // "(!(samAccountName=web))(!(samAccountName=web$))".
+                            strCondition.Append("))(!(samAccountName=" + searchValue + "$");
                         }
+                        strCondition.Append(")");
                     }
                     break;
                 case "4":
@@ -272,8 +273,8 @@ namespace AgentLessFarmDiscovery
                     break;
                 case "5":
                     {
-                        strCondition.Insert(1, "!");
-                        strCondition.Append("*");
+                        strCondition.Insert(1, "!(");
+                        strCondition.Append("*)");
                     }
                     break;
                 default:
@@ -336,13 +337,13 @@ namespace AgentLessFarmDiscovery
             SearchResultCollection result = null;
             DirectoryEntry container = null;
             DirectorySearcher search = null;
+            Impersonator impersonator = null;
             try
             {
                 // DirectoryEntry binds lazily, so a bad path or bad credentials surface at FindAll
                 // and land in the outer catch.
                 container = new DirectoryEntry(path, mUserName, mPassword);
                 mLog.WriteEntry("initial ok");
-                Impersonator impersonator = null;
                 try
                 {
                     impersonator = new Impersonator(mUserName, remoteDomain, mPassword, (int)ImpersonationLogonType.Logon32LogonNewCredentials, (int)ImpersonationLogonProvider.Logon32ProviderWinnt50);
@@ -374,6 +375,7 @@ namespace AgentLessFarmDiscovery
                     {
                         DomainGroupInfo.mLog.WriteEntry("Undo", System.Diagnostics.EventLogEntryType.Warning);
                     }
+                    impersonator = null;
                 }
 
                 for (int i = 0; i < result.Count; i++)
@@ -413,6 +415,17 @@ namespace AgentLessFarmDiscovery
             }
             finally
             {
+                if (impersonator != null)
+                {
+                    try
+                    {
+                        impersonator.Undo();
+                    }
+                    catch
+                    {
+                        DomainGroupInfo.mLog.WriteEntry("Undo", System.Diagnostics.EventLogEntryType.Warning);
+                    }
+                }
                 if (result != null)
                 {
                     result.Dispose();
