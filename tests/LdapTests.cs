@@ -37,8 +37,10 @@ namespace Program.Tests
         {
             string run = Runner.NewRunDir();
 
-            Runner.Run(run, "NorreZoGetUserGroup.exe", "127.0.0.1 guest1", out _);
+            Runner.Run(run, "NorreZoGetUserGroup.exe", "127.0.0.1 jdoe", out _);
             Runner.Run(run, "NorreZoGetUserGroup.exe", "127.0.0.1 nobody", out _);
+            Assert.False(File.Exists(Path.Combine(run, "groups.txt")));
+            Runner.Run(run, "NorreZoGetUserGroup.exe", "127.0.0.1 guest1", out _);
 
             Assert.False(File.Exists(Path.Combine(run, "groups.txt")));
         }

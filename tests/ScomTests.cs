@@ -14,7 +14,7 @@ namespace Program.Tests
             Directory.CreateDirectory(Path.Combine(run, "bin"));
             File.WriteAllText(Path.Combine(run, "scom", "SCOM01.entities"), "sql01.norrezo.local\nweb01.norrezo.local\n");
             File.WriteAllText(Path.Combine(run, "bin", "log.xml"), "<SCOM><ServerInfo eventSourceName=\"NorreZo\" localHostFullName=\"" + localHost + "\" serverName=\"SCOM01\"/>"
-                + "<LogInfo errorMessage=\"Backup job 12 failed &lt;disk full&gt;\" logTime=\"2026-12-14T01:02:03Z\" logType=\"1\" userName=\"NORREZO\\spadmin\"/>"
+                + "<LogInfo errorMessage=\"Backup job 12 failed &lt;disk full&gt;\" logTime=\"2026-12-14T01:02:03Z\" logType=\"1\" userName=\"NORREZO\\spadmin\"/><!-- the restore -->"
                 + "<LogInfo errorMessage=\"Restore finished\" logTime=\"2026-12-14T02:00:00Z\" logType=\"3\" userName=\"NORREZO\\spadmin\"/></SCOM>");
             Assert.Equal(0, Runner.Run(run, "scom.exe", "log.xml", out _, "MONO_IOMAP", ""));
             return File.ReadAllText(Path.Combine(run, "\\bin\\scom.job")).Trim();

@@ -59,6 +59,7 @@ namespace GetUserGroup
                     // written.
                     mLog.WriteLog("ERROR");
                     mLog.WriteLog(e.ToString());
+                    Environment.ExitCode = 1;
                 }
                 if (resul != null)
                 {
@@ -77,13 +78,17 @@ namespace GetUserGroup
                 if (groupNames.Length > 0)
                 {
                     // Drops the trailing "|", e.g. "A|B|" becomes "A|B". With no groups nothing is
-                    // written and an earlier groups.txt is left as it was.
+                    // written and an earlier groups.txt is removed.
                     groupNames.Length -= 1;
                     // Relative path, so the file lands in the working directory and is overwritten
                     // each run.
                     StreamWriter sw1 = new StreamWriter("groups.txt");
                     sw1.WriteLine(groupNames.ToString());
                     sw1.Close();
+                }
+                else
+                {
+                    File.Delete("groups.txt");
                 }
                 #endregion
 
