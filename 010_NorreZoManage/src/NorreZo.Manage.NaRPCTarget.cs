@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 using NorreZo.CommonUtil;
 
@@ -42,14 +43,14 @@ namespace NorreZo.Manage
         {
             public uint dwOemId;
             public uint dwPageSize;
-            public uint lpMinimumApplicationAddress;
-            public uint lpMaximumApplicationAddress;
-            public uint dwActiveProcessorMask;
+            public UIntPtr lpMinimumApplicationAddress;
+            public UIntPtr lpMaximumApplicationAddress;
+            public UIntPtr dwActiveProcessorMask;
             public uint dwNumberOfProcessors;
             public uint dwProcessorType;
             public uint dwAllocationGranularity;
-            public uint dwProcessorLevel;
-            public uint dwProcessorRevision;
+            public ushort dwProcessorLevel;
+            public ushort dwProcessorRevision;
         }
         //Functions that are imported using pinvoke...
         [DllImport("kernel32")]
