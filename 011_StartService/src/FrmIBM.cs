@@ -445,7 +445,7 @@ namespace StartService
             }
             timer_InstService4.Stop();
 
-            if (WFEService.Equals("1"))
+            if (web.Equals("1"))
             {
                 instServiceNumber4 = 1;
                 timer_InstService4.Start();
