@@ -69,10 +69,10 @@ namespace StartService
         {
             public uint dwOemId;
             public uint dwPageSize;
-            public uint lpMinimumApplicationAddress;
+            public UIntPtr lpMinimumApplicationAddress;
 
-            public uint lpMaximumApplicationAddress;
-            public uint dwActiveProcessorMask;
+            public UIntPtr lpMaximumApplicationAddress;
+            public UIntPtr dwActiveProcessorMask;
             public uint dwNumberOfProcessors;
             public uint dwProcessorType;
             public uint dwAllocationGranularity;
@@ -215,7 +215,7 @@ namespace StartService
         }
 		/// <summary>
 		/// Installs the 32-bit runtime only when versionCompair is false, that is, no api key
-		/// exists or its PtfLevel is at least 5510. systemfolder must end with a backslash here.
+		/// exists or its PtfLevel is below 5510. systemfolder must end with a backslash here.
 		/// Nothing is caught, so a missing source file throws to the caller.
 		/// </summary>
 		public static void copyfileX86(string systemfolder)
@@ -257,7 +257,7 @@ namespace StartService
         private static bool versionCompair(string version, string bitnum)
         {
             // Returns true only when the api key (bitnum "86") or the api64 key exists and its
-            // PtfLevel is below 5510. Key names compare case-insensitively, so these are the Api
+            // PtfLevel is at least 5510. Key names compare case-insensitively, so these are the Api
             // and Api64 keys written below.
             int lastversion= 5510;
             RegistryKey newroot = Registry.LocalMachine;
@@ -273,7 +273,7 @@ namespace StartService
             {
                 string pt = newkey.GetValue("PtfLevel").ToString().Replace(".", "");
                 int yy = Convert.ToInt32(pt);
-                if (yy < lastversion)
+                if (yy >= lastversion)
                     return true;
             }
             return false;
