@@ -98,7 +98,7 @@ namespace AveReportTemplateDeployment
 
 
             CreateRdlFileFolder(destinationParentPath);
-            destinationParentPath = System.IO.Path.Combine(destinationParentPath, "NorreZoReportCenter");
+            destinationParentPath = destinationParentPath + "/NorreZoReportCenter";
             // In this mode the report name keeps the ".rdl" extension, unlike native mode.
             blResult = PublishReportToSharePoint(reportDbServerName, reportDbName, Path.Combine(fileFullPath,DeployConst.TEST_RDL_FILE_NAME), DeployConst.TEST_RDL_FILE_NAME, destinationParentPath);
             return blResult;
@@ -119,7 +119,7 @@ namespace AveReportTemplateDeployment
         /// </summary>
         public void PulishReport(string reportDbServerName, string reportDbName, string rdlFileDirectory, string destinationParentPath)
         {
-            destinationParentPath = System.IO.Path.Combine(destinationParentPath, "NorreZoReportCenter");
+            destinationParentPath = destinationParentPath + "/NorreZoReportCenter";
 
             DirectoryInfo d = new DirectoryInfo(rdlFileDirectory);
             FileInfo[] files = d.GetFiles("*.rdl", SearchOption.AllDirectories);
@@ -138,7 +138,7 @@ namespace AveReportTemplateDeployment
                 m_Logger.WriteEntry("using sql Credentials");
             }
 
-            // This path is joined with "/" here but with Path.Combine when publishing. Both must
+            // This path is joined with "/" here, as it is when publishing. Both must
             // name the same folder for the rewrite to reach the uploaded reports.
             CatalogItem[] allReports = m_Rs.ListChildren(parentPath + "/NorreZoReportCenter");
             foreach (CatalogItem item in allReports)
@@ -203,8 +203,9 @@ namespace AveReportTemplateDeployment
         /// </summary>
         private bool CreateRdlFileFolder(string destinationSharepointPath)
         {
-            // Credentials stays set to whichever identity was tried last. After a fallback, all
-            // later calls run as the process identity. A folder that already exists also counts as
+            // Credentials stays set to the identity that created the folder, or to the supplied one
+            // if both attempts fail. After a successful fallback, all later calls run as the
+            // process identity. A folder that already exists also counts as
             // a failure and triggers the fallback.
             bool result = false;
             //先尝试通过用户名和密码创建RdlFileFolder,如果失败通过缺省的user identity去访问服务器然后去创建
@@ -227,6 +228,7 @@ namespace AveReportTemplateDeployment
                     }
                     catch (Exception exc)
                     {
+                        m_Rs.Credentials = m_NonDefaultCredentials;
                         m_Logger.WriteEntry(string.Format("Use defalut username and password create folder error,Reason [{0}]", exc.ToString()));
                     }
                 }
