@@ -547,9 +547,9 @@ namespace restart_services
 
         /// <summary>
         /// Walks each match of key and cuts the text into slices that end 18 characters after the
-        /// match start, masking each slice. When a match lies closer than 18 characters to the end,
-        /// the rest of the text goes through as one slice, and bEmpty stops that tail being
-        /// appended again. Example: "login pass=abc123 done" has the key at 6 but only 22
+        /// match start, masking each slice and leaving out the rest of its word. When a match lies
+        /// closer than 18 characters to the end, the rest of the text goes through as one slice, and
+        /// bEmpty stops that tail being appended again. Example: "login pass=abc123 done" has the key at 6 but only 22
         /// characters, so it becomes "login pass=******".
         /// </summary>
         private string Replace(string msg, string key)
@@ -576,6 +576,10 @@ namespace restart_services
                     tmp = msg.Substring(start, index + 18 - start);
                     output = output + ReplacePassword(tmp, key);
                     start = index + 18;
+                    while (start < msgLength && !char.IsWhiteSpace(msg[start]))
+                    {
+                        start++;
+                    }
                     index = msg.IndexOf(key, start, StringComparison.OrdinalIgnoreCase);
                 }
                 string last = "";
