@@ -101,10 +101,11 @@ namespace scom
                     {
                         mLog.WriteEntry("Get Client Name:" + localHostFullName);
                         bclientFilled = true;
-                        foreach (XmlElement child in rootElement)
+                        foreach (XmlNode childNode in rootElement)
                         {
+                            XmlElement child = childNode as XmlElement;
                             // Only LogInfo children become events.
-                            if (child.Name == "LogInfo")
+                            if (child != null && child.Name == "LogInfo")
                             {
                                 string logMessage = child.GetAttribute("errorMessage");
                                 string logTime = child.GetAttribute("logTime");
