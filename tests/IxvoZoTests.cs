@@ -44,6 +44,7 @@ namespace Program.Tests
             Assert.Equal(1, doc.SelectNodes("/CertInfo/Certificate").Count);
             Assert.Equal("CN=" + host, certificate.GetAttribute("SubjectName"));
             Assert.Equal("CN=" + host, certificate.GetAttribute("IssuerName"));
+            Assert.NotEqual("", certificate.GetAttribute("EnhancedKeyUsage"));
         }
 
         [Fact]

@@ -125,7 +125,7 @@ namespace IxvoZo
                                 {
                                     xmlElement.SetAttribute("SubjectKeyIdentifier", GetString(extension.RawData));
                                 }
-                                else if (extension.Oid.Value == "1.3.6.1.4.1.311.3.10.3")
+                                else if (extension.Oid.Value == "2.5.29.37")
                                 {
                                     xmlElement.SetAttribute("EnhancedKeyUsage", GetString(extension.RawData));
                                 }
