@@ -128,10 +128,9 @@ namespace MiraTro
             // below.
             if (!string.Equals(format, ReportRenderEnum.ImageTIFFAll.ToString(), StringComparison.InvariantCultureIgnoreCase))
             {
-                // The prefix tested is lowercase "image", and StartsWith is case-sensitive. So
-                // "imageJPEG" matches here, but "ImageJPEG" falls through to the reflection
-                // lookup.
-                if (format.StartsWith("Image".ToLowerInvariant()))
+                // The prefix "image" is matched in any letter case. So both "imageJPEG" and
+                // "ImageJPEG" match here.
+                if (format.StartsWith("Image", StringComparison.OrdinalIgnoreCase))
                 {
                     // Drops the 5-character prefix: "imageJPEG" gives "JPEG", which becomes
                     // OutputFormat in the device info.
@@ -176,7 +175,7 @@ namespace MiraTro
             else
             {
                 //每页生成一个文件，放在以导出文件名命名的目录中
-                deviceInfo = string.Format(ImageDeviceInfo, "PNG");
+                deviceInfo = string.Format(ImageDeviceInfo, "TIFF");
                 List<Stream> streamsList = new List<Stream>();
                 // The directory and all its contents are removed first, so no page files from an
                 // earlier run remain.
