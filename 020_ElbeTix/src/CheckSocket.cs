@@ -92,7 +92,10 @@ namespace ElbeTix
                     sslStream.Write(header);
                     sslStream.Write(message);
                     
-                    socketMode = SSLSocketMode.NorreZoSSL;
+                    if (socketMode != SSLSocketMode.UserSSL)
+                    {
+                        socketMode = SSLSocketMode.NorreZoSSL;
+                    }
                 }
                 catch (AuthenticationException)
                 {
