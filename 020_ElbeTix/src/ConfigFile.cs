@@ -645,8 +645,8 @@ namespace ElbeTix
 
             }
             // Load drops insignificant whitespace, so the file is rewritten without its original
-            // indentation. ASCII encoding replaces any non-ASCII character with '?'.
-            StreamWriter sw = new StreamWriter(GetParameter.installpath() + @"WasCE\var\config\config.xml", false, System.Text.Encoding.ASCII);
+            // indentation. The file is written as UTF-8 without a byte order mark.
+            StreamWriter sw = new StreamWriter(GetParameter.installpath() + @"WasCE\var\config\config.xml", false, new System.Text.UTF8Encoding(false));
             sw.WriteLine(doc.OuterXml);
             sw.Close();
         }
