@@ -101,7 +101,7 @@ namespace ElbeTix {
 
             #region 先创建/SharePoint/ReportFolder目录
             this.CreateRdlFileFolder(destinationParentPath);
-            destinationParentPath = System.IO.Path.Combine(destinationParentPath, DeployConst.PARENT_PATH);
+            destinationParentPath = destinationParentPath + "/" + DeployConst.PARENT_PATH;
             #endregion
 
             #region publish test report
@@ -143,7 +143,7 @@ namespace ElbeTix {
         /// <param name="destinationParentPath">/SharePoint/NorreZoReportCenter中/ReportFolder目录</param>
         public void PulishReport(string reportDbServerName, string reportDbName, string rdlFileDirectory, string destinationParentPath) {
             #region 先得到rdl目录名,为了兼容 1.0.0.0 和 2.0.0.1
-            destinationParentPath = System.IO.Path.Combine(destinationParentPath, DeployConst.PARENT_PATH);
+            destinationParentPath = destinationParentPath + "/" + DeployConst.PARENT_PATH;
             #endregion
 
             #region publish other reports
@@ -239,6 +239,7 @@ namespace ElbeTix {
                     if (ex.ToString().Contains("already exists"))
                     {
                         createFolderStatus = true;
+                        return createFolderStatus;
                     }
                     #endregion
 
