@@ -65,9 +65,9 @@ namespace ElbeTix
         /// <param name="ht"></param>
         public static int SaveHashtableToFile(string filename, System.Collections.Hashtable ht)
         {
-            // Returns 2 if the file is missing, 1 if no line differs, and 0 otherwise, even when
-            // reading or writing fails. Only keys already in the file are rewritten. Keys that
-            // exist only in ht are never added, and lines keep their original order.
+            // Returns 2 if the file is missing, 1 if no line differs, -1 if writing fails, and 0
+            // otherwise, even when reading fails. Only keys already in the file are rewritten.
+            // Keys that exist only in ht are never added, and lines keep their original order.
             string key_line = string.Empty;
             string value_line = string.Empty;
             System.Text.StringBuilder strBuilder = new System.Text.StringBuilder();
@@ -117,7 +117,7 @@ namespace ElbeTix
                 }
                 System.Console.WriteLine(filename + " change place(s): " + changecount);
                 System.Console.Write(strBuilder.ToString());
-                StreamWriter swriter;
+                StreamWriter swriter = null;
                 try
                 {
                     swriter = new StreamWriter(filename, false, System.Text.Encoding.UTF8);
@@ -127,6 +127,12 @@ namespace ElbeTix
                 }
                 catch (System.Exception)
                 {
+                    if (swriter != null)
+                    {
+                        try { swriter.Dispose(); }
+                        catch (System.Exception) { }
+                    }
+                    return -1;
                 }
             }
             catch (System.Exception)
