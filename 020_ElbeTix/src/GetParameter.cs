@@ -129,7 +129,7 @@ namespace ElbeTix
             RegistryKey key1 = key.OpenSubKey("Software\\ralmeno\\NorreZo5");
 
             //使用getValue（）方法得到注册表项中的安装路径
-            path = key1.GetValue("Installpath").ToString();
+            path = key1 == null ? null : Convert.ToString(key1.GetValue("Installpath"));
             return path;
         }
         /// <summary>
