@@ -71,7 +71,7 @@ namespace ElbeTix
 					// Seven characters from the first colon cover the local port on an IPv4 line,
 					// for example ":1433  ".
 					string word = text.Substring(text.IndexOf(":"), 7);
-					bool flag2 = word.IndexOf(":" + port) >= 0;
+					bool flag2 = Regex.IsMatch(word, ":" + Regex.Escape(port) + "(?!\\d)");
 					if (flag2)
 					{
 						checkword = port;
@@ -82,7 +82,7 @@ namespace ElbeTix
 				if (flag3)
 				{
 					string word = text.Substring(text.IndexOf(":"), 7);
-					bool flag4 = word.IndexOf(":" + port) >= 0;
+					bool flag4 = Regex.IsMatch(word, ":" + Regex.Escape(port) + "(?!\\d)");
 					if (flag4)
 					{
 						checkword = port;
