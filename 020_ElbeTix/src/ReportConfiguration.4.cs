@@ -387,6 +387,14 @@ namespace ElbeTix
             this.SetPicVisible(true, pictureBox4);
         }
 
+        private void RunOnUI(MethodInvoker m)
+        {
+            if (this.InvokeRequired)
+                this.Invoke(m);
+            else
+                m();
+        }
+
 
         private void loadPic5()
         {
@@ -406,31 +414,43 @@ namespace ElbeTix
             // exception from escaping the worker thread, where it would end the process.
             try
             {
+                int authIndex = 0;
+                bool userEnabled = false;
+                String hostText = "", nameText = "", userText = "", passText = "";
+                RunOnUI(delegate
+                {
+                    authIndex = RCSQLDBAuthentication.SelectedIndex;
+                    userEnabled = RCSQLDBUser.Enabled;
+                    hostText = RCSQLDBHost.Text;
+                    nameText = RCSQLDBName.Text;
+                    userText = RCSQLDBUser.Text;
+                    passText = RCSQLDBPassword.Text;
+                });
                 // Index 0 means Windows authentication. With the user field disabled (local host),
                 // the check runs with no credentials. With it enabled, a Domain\User account is
                 // required.
-                if (RCSQLDBAuthentication.SelectedIndex == 0)
+                if (authIndex == 0)
                 {
-                    if (!RCSQLDBUser.Enabled)
+                    if (!userEnabled)
                     {
-                        String tmpJhost = RCSQLDBHost.Text.ToString();
-                        if (RCSQLDBHost.Text.IndexOf(":") != -1)
+                        String tmpJhost = hostText;
+                        if (hostText.IndexOf(":") != -1)
                         {
-                            if (RCSQLDBHost.Text.IndexOf("\\") != -1)
+                            if (hostText.IndexOf("\\") != -1)
                             {
                                 // "host:port\instance" becomes "host\instance" and "host:port"
                                 // becomes "host", so the port is always dropped before the check.
                                 // Example: "db01:1433\SQLEXP" gives "db01\SQLEXP", and "db01:1433"
                                 // gives "db01". Text without ':' passes through unchanged.
-                                tmpJhost = RCSQLDBHost.Text.Substring(0, RCSQLDBHost.Text.IndexOf(":")) + "\\" + RCSQLDBHost.Text.Substring(RCSQLDBHost.Text.IndexOf("\\") + 1);
+                                tmpJhost = hostText.Substring(0, hostText.IndexOf(":")) + "\\" + hostText.Substring(hostText.IndexOf("\\") + 1);
                             }
                             else
                             {
-                                tmpJhost = RCSQLDBHost.Text.Substring(0, RCSQLDBHost.Text.IndexOf(":"));
+                                tmpJhost = hostText.Substring(0, hostText.IndexOf(":"));
                             }
                         }
 
-                        if (AveSQL.SQLcheck(tmpJhost, RCSQLDBName.Text, ServerInstallation.mylog))
+                        if (AveSQL.SQLcheck(tmpJhost, nameText, ServerInstallation.mylog))
                         {
                             SetPicVisible(false, pictureBox4);
                             SetPicVisible(true, panelSQLConfig_Pic_NorreZoRight);
@@ -441,7 +461,7 @@ namespace ElbeTix
                             SetPicVisible(false, pictureBox4);
                             SetPicVisible(false, panelSQLConfig_Pic_NorreZoRight);
                             SetPicVisible(true, panelSQLConfig_Pic_NorreZoWrong);
-                            this.RCSQLDBName.Focus();
+                            RunOnUI(delegate { this.RCSQLDBName.Focus(); });
                             return;
                         }
                     }
@@ -449,16 +469,19 @@ namespace ElbeTix
                     {
                         // The click handler has already rejected an empty enabled user, so an
                         // empty user does not reach here from that path.
-                        if (RCSQLDBUser.Enabled && RCSQLDBUser.Text != "")
+                        if (userEnabled && userText != "")
                         {
 
 
-                            if (RCSQLDBUser.Text.ToString().IndexOf('\\') < 0)
+                            if (userText.IndexOf('\\') < 0)
                             {
-                                ErrorForm errform = new ErrorForm();
-                                errform.ErrorForm_LB_ErrorMessage.Text = (string)rm.GetString("L0126", culture);
-                                errform.ShowDialog();
-                                this.RCSQLDBUser.Focus();
+                                RunOnUI(delegate
+                                {
+                                    ErrorForm errform = new ErrorForm();
+                                    errform.ErrorForm_LB_ErrorMessage.Text = (string)rm.GetString("L0126", culture);
+                                    errform.ShowDialog(this);
+                                    this.RCSQLDBUser.Focus();
+                                });
                                 return;
                             }
                             else
@@ -466,24 +489,24 @@ namespace ElbeTix
                                 // The user text is split on every '\'. Only the first two parts
                                 // are used: "CORP\svc" gives domain "CORP" and user "svc". The
                                 // check above guarantees at least one '\', so index 1 exists.
-                                String[] Tmpstr = RCSQLDBUser.Text.ToString().Split('\\');
+                                String[] Tmpstr = userText.Split('\\');
                                 String domain = Tmpstr[0];
                                 String user = Tmpstr[1];
-                                String pass = RCSQLDBPassword.Text.ToString();
-                                String tmpJhost = RCSQLDBHost.Text.ToString();
-                                if (RCSQLDBHost.Text.IndexOf(":") != -1)
+                                String pass = passText;
+                                String tmpJhost = hostText;
+                                if (hostText.IndexOf(":") != -1)
                                 {
 
-                                    if (RCSQLDBHost.Text.IndexOf("\\") != -1)
+                                    if (hostText.IndexOf("\\") != -1)
                                     {
-                                        tmpJhost = RCSQLDBHost.Text.Substring(0, RCSQLDBHost.Text.IndexOf(":")) + "\\" + RCSQLDBHost.Text.Substring(RCSQLDBHost.Text.IndexOf("\\") + 1);
+                                        tmpJhost = hostText.Substring(0, hostText.IndexOf(":")) + "\\" + hostText.Substring(hostText.IndexOf("\\") + 1);
                                     }
                                     else
                                     {
-                                        tmpJhost = RCSQLDBHost.Text.Substring(0, RCSQLDBHost.Text.IndexOf(":"));
+                                        tmpJhost = hostText.Substring(0, hostText.IndexOf(":"));
                                     }
                                 }
-                                if (AveSQL.SQLcheck(tmpJhost, RCSQLDBName.Text, user, domain, pass, ServerInstallation.mylog))
+                                if (AveSQL.SQLcheck(tmpJhost, nameText, user, domain, pass, ServerInstallation.mylog))
                                 {
                                     SetPicVisible(false, pictureBox4);
                                     SetPicVisible(true, panelSQLConfig_Pic_NorreZoRight);
@@ -495,7 +518,7 @@ namespace ElbeTix
                                     SetPicVisible(false, pictureBox4);
                                     SetPicVisible(false, panelSQLConfig_Pic_NorreZoRight);
                                     SetPicVisible(true, panelSQLConfig_Pic_NorreZoWrong);
-                                    this.RCSQLDBName.Focus();
+                                    RunOnUI(delegate { this.RCSQLDBName.Focus(); });
                                     return;
                                 }
 
@@ -510,21 +533,21 @@ namespace ElbeTix
                 }
                 else
                 {
-                    String tmpJhost = RCSQLDBHost.Text.ToString();
-                    if (RCSQLDBHost.Text.IndexOf(":") != -1)
+                    String tmpJhost = hostText;
+                    if (hostText.IndexOf(":") != -1)
                     {
-                        if (RCSQLDBHost.Text.IndexOf("\\") != -1)
+                        if (hostText.IndexOf("\\") != -1)
                         {
-                            tmpJhost = RCSQLDBHost.Text.Substring(0, RCSQLDBHost.Text.IndexOf(":")) + "\\" + RCSQLDBHost.Text.Substring(RCSQLDBHost.Text.IndexOf("\\") + 1);
+                            tmpJhost = hostText.Substring(0, hostText.IndexOf(":")) + "\\" + hostText.Substring(hostText.IndexOf("\\") + 1);
                         }
                         else
                         {
-                            tmpJhost = RCSQLDBHost.Text.Substring(0, RCSQLDBHost.Text.IndexOf(":"));
+                            tmpJhost = hostText.Substring(0, hostText.IndexOf(":"));
                         }
                     }
                     // SQL authentication: the user text is passed whole as a login name, with no
                     // domain split.
-                    if (AveSQL.SQLcheck(tmpJhost, RCSQLDBName.Text, RCSQLDBUser.Text, RCSQLDBPassword.Text, ServerInstallation.mylog))
+                    if (AveSQL.SQLcheck(tmpJhost, nameText, userText, passText, ServerInstallation.mylog))
                     {
                         SetPicVisible(false, pictureBox4);
                         SetPicVisible(true, panelSQLConfig_Pic_NorreZoRight);
@@ -535,7 +558,7 @@ namespace ElbeTix
                         SetPicVisible(false, pictureBox4);
                         SetPicVisible(false, panelSQLConfig_Pic_NorreZoRight);
                         SetPicVisible(true, panelSQLConfig_Pic_NorreZoWrong);
-                        this.RCSQLDBName.Focus();
+                        RunOnUI(delegate { this.RCSQLDBName.Focus(); });
                         return;
                     }
 
@@ -551,9 +574,12 @@ namespace ElbeTix
                 // normally. The fail icon has already been queued above.
                 try
                 {
-                    ErrorForm errorform = new ErrorForm();
-                    errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
-                    errorform.ShowDialog();
+                    RunOnUI(delegate
+                    {
+                        ErrorForm errorform = new ErrorForm();
+                        errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
+                        errorform.ShowDialog(this);
+                    });
                 }
                 catch { }
             }
@@ -566,9 +592,12 @@ namespace ElbeTix
                 SetPicVisible(true, panelSQLConfig_Pic_NorreZoWrong);
                 try
                 {
-                    ErrorForm errorform = new ErrorForm();
-                    errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
-                    errorform.ShowDialog();
+                    RunOnUI(delegate
+                    {
+                        ErrorForm errorform = new ErrorForm();
+                        errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
+                        errorform.ShowDialog(this);
+                    });
                 }
                 catch { }
 
