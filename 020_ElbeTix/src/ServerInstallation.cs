@@ -222,7 +222,7 @@ namespace ElbeTix
             FileStream pFileStream = null;
             try
             {
-                pFileStream = new FileStream(fileName, FileMode.OpenOrCreate);
+                pFileStream = new FileStream(fileName, FileMode.Create);
                 pFileStream.Write(pReadByte, 0, pReadByte.Length);
             }
             catch
@@ -1639,6 +1639,8 @@ namespace ElbeTix
                         if (File.Exists(paths + "\\ZeusAudit\\etc\\zeus-audit.properties"))
                         {
                             StreamReader sr = File.OpenText(paths + "\\ZeusAudit\\etc\\zeus-audit.properties");
+                            try
+                            {
                             while ((Aline = sr.ReadLine()) != null)
                             {
                                 string[] Alinenum = Aline.Split('=');
@@ -1696,7 +1698,11 @@ namespace ElbeTix
                                     AuditSQLDataPassword = getpassword.Decrypt(password);
                                 }
                             }
-                            sr.Close();
+                            }
+                            finally
+                            {
+                                sr.Close();
+                            }
                             if (AuditAliasName != "")
                             {
                                 AuditSQLHostName = CyvaZa.Decrypt(AuditAliasName, "<DESKEY>");
@@ -2224,6 +2230,7 @@ namespace ElbeTix
                             }
                         }
                         #region saveConnection
+                        if (ControlDBbutton.Visible || AuditDBbutton.Visible)
                         try
                         {
                             string output = "";
@@ -4804,12 +4811,25 @@ namespace ElbeTix
 
             SSLSocketMode ssl = SSLSocketMode.NoneSocket;
             string message = "ok";
+            string jobHost = string.Empty;
+            string jobPort = string.Empty;
+            bool sslChecked = false;
+            bool builtInCert = false;
+            bool userCert = false;
+            this.Invoke(new MethodInvoker(delegate
+            {
+                jobHost = panelManagerConfig_TB_JobHost.Text;
+                jobPort = panelManagerConfig_TB_JobPort.Text;
+                sslChecked = checkBoxSSL.Checked;
+                builtInCert = radioButtonNorreZoCert.Checked;
+                userCert = radioButtonUserCert.Checked;
+            }));
             // 1 Default
             // 2 NorreZoSSL
             // 3 UserSSL
-            if (!checkBoxSSL.Checked)
+            if (!sslChecked)
             {
-                ssl = CheckSocket.CheckDefaultSocket(panelManagerConfig_TB_JobHost.Text, int.Parse(panelManagerConfig_TB_JobPort.Text));
+                ssl = CheckSocket.CheckDefaultSocket(jobHost, int.Parse(jobPort));
 
                 if (ssl == SSLSocketMode.DefaultSocket)
                 {
@@ -4842,9 +4862,9 @@ namespace ElbeTix
                     }
                 }
             }
-            else if (radioButtonNorreZoCert.Checked)
+            else if (builtInCert)
             {
-                ssl = CheckSocket.CheckNorreZoSSL(panelManagerConfig_TB_JobHost.Text, int.Parse(panelManagerConfig_TB_JobPort.Text), GetParameter.installpath() + "/data/norrezo.pfx", "PFX_PASSWORD_PLACEHOLDER");
+                ssl = CheckSocket.CheckNorreZoSSL(jobHost, int.Parse(jobPort), GetParameter.installpath() + "/data/norrezo.pfx", "PFX_PASSWORD_PLACEHOLDER");
                 if (ssl == SSLSocketMode.NorreZoSSL)
                 {
                     SetPicVisible(false, this.pictureBox3);
@@ -4882,9 +4902,9 @@ namespace ElbeTix
                     }
                 }
             }
-            else if (radioButtonUserCert.Checked)
+            else if (userCert)
             {
-                ssl = CheckSocket.CheckUserSSL(panelManagerConfig_TB_JobHost.Text, int.Parse(panelManagerConfig_TB_JobPort.Text), GetParameter.installpath() + "/data/temp.cer");
+                ssl = CheckSocket.CheckUserSSL(jobHost, int.Parse(jobPort), GetParameter.installpath() + "/data/temp.cer");
                 if (ssl == SSLSocketMode.UserSSL)
                 {
                     SetPicVisible(false, this.pictureBox3);
@@ -4924,8 +4944,11 @@ namespace ElbeTix
             if (message != "ok")
             {
 
-                errorForm.ErrorForm_LB_ErrorMessage.Text = message;
-                errorForm.ShowDialog();
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    errorForm.ErrorForm_LB_ErrorMessage.Text = message;
+                    errorForm.ShowDialog();
+                }));
             }
         }
 
