@@ -166,8 +166,8 @@ namespace ElbeTix
                 Close();
                 return;
             }
-            else if (YNForm_LB_ErrorMessage.Text.IndexOf("database") > 0 ||
-                     YNForm_LB_ErrorMessage.Text.IndexOf("データベース") > 0)
+            else if (YNForm_LB_ErrorMessage.Text.IndexOf("database") >= 0 ||
+                     YNForm_LB_ErrorMessage.Text.IndexOf("データベース") >= 0)
             {
                 isCreate = true;
                 Close();
@@ -210,8 +210,8 @@ namespace ElbeTix
                 Close();
                 return;
             }
-            else if (YNForm_LB_ErrorMessage.Text.IndexOf("database") > 0 ||
-                   YNForm_LB_ErrorMessage.Text.IndexOf("データベース") > 0)
+            else if (YNForm_LB_ErrorMessage.Text.IndexOf("database") >= 0 ||
+                   YNForm_LB_ErrorMessage.Text.IndexOf("データベース") >= 0)
             {
                 isCreate = false;
                 Close();
