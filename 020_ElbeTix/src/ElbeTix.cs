@@ -1009,10 +1009,10 @@ namespace ElbeTix
             try
             {
                 // The message is cut into pieces that each end 18 characters after a match, and
-                // each piece is masked on its own. Searching resumes after the piece, so any
-                // second key inside those 18 characters is covered by the first. Example: "login
-                // pwd=abc123, host=abc" has 26 characters and a match at 6. The piece is
-                // characters 0 to 23, and the result is "login pwd=******bc".
+                // each piece is masked on its own. Searching resumes after the piece and the rest
+                // of its word, so any second key inside those 18 characters is covered by the first.
+                // Example: "login pwd=abc123, host=abc" has 26 characters and a match at 6. The
+                // piece is characters 0 to 23, and the result is "login pwd=******".
                 int beginIndex = 0;
                 int beginLegth = msg.Length;
                 int index = msg.IndexOf(key, beginIndex, StringComparison.OrdinalIgnoreCase);//找出每个pass/pwd出现的首位置
@@ -1035,6 +1035,10 @@ namespace ElbeTix
                         string tmp = msg.Substring(beginIndex, index + 18 - beginIndex);//取出第一个pass/pwd为首位（含），到18位（不含）为止
                         returnMsg += ReplacePassword(tmp, key);//检测并替换（如果匹配返回匹配结果，不匹配返回原文）
                         beginIndex = index + 18;
+                        while (beginIndex < beginLegth && !char.IsWhiteSpace(msg[beginIndex]))
+                        {
+                            beginIndex++;
+                        }
                         index = msg.IndexOf(key, beginIndex, StringComparison.OrdinalIgnoreCase);//再继续
                     }
                 }
