@@ -608,26 +608,38 @@ namespace ElbeTix
         {
             try
             {
-                // Same branching as TestJobDB, applied to the audit fields and the Auditor icons.
-                if (RCSQLDBAuditAuthentication.SelectedIndex == 0)
+                int authIndex = 0;
+                bool userEnabled = false;
+                String hostText = "", nameText = "", userText = "", passText = "";
+                RunOnUI(delegate
                 {
-                    if (!RCSQLDBAuditUser.Enabled)
+                    authIndex = RCSQLDBAuditAuthentication.SelectedIndex;
+                    userEnabled = RCSQLDBAuditUser.Enabled;
+                    hostText = RCSQLDBAuditHost.Text;
+                    nameText = RCSQLDBAuditName.Text;
+                    userText = RCSQLDBAuditUser.Text;
+                    passText = RCSQLDBAuditPassword.Text;
+                });
+                // Same branching as TestJobDB, applied to the audit fields and the Auditor icons.
+                if (authIndex == 0)
+                {
+                    if (!userEnabled)
                     {
-                        String tmpAhost = RCSQLDBAuditHost.Text.ToString();
-                        if (RCSQLDBAuditHost.Text.IndexOf(":") != -1)
+                        String tmpAhost = hostText;
+                        if (hostText.IndexOf(":") != -1)
                         {
-                            if (RCSQLDBAuditHost.Text.IndexOf("\\") != -1)
+                            if (hostText.IndexOf("\\") != -1)
                             {
                                 // Same host normalization as the job database. "db02:1433\AUD"
                                 // becomes "db02\AUD", and "db02:1433" becomes "db02".
-                                tmpAhost = RCSQLDBAuditHost.Text.Substring(0, RCSQLDBAuditHost.Text.IndexOf(":")) + "\\" + RCSQLDBAuditHost.Text.Substring(RCSQLDBAuditHost.Text.IndexOf("\\") + 1);
+                                tmpAhost = hostText.Substring(0, hostText.IndexOf(":")) + "\\" + hostText.Substring(hostText.IndexOf("\\") + 1);
                             }
                             else
                             {
-                                tmpAhost = RCSQLDBAuditHost.Text.Substring(0, RCSQLDBAuditHost.Text.IndexOf(":"));
+                                tmpAhost = hostText.Substring(0, hostText.IndexOf(":"));
                             }
                         }
-                        if (AveSQL.SQLcheck(tmpAhost, RCSQLDBAuditName.Text, ServerInstallation.mylog))
+                        if (AveSQL.SQLcheck(tmpAhost, nameText, ServerInstallation.mylog))
                         {
                             SetPicVisible(false, pictureBox5);
                             SetPicVisible(true, panelSQLConfig_Pic_AuditorRight);
@@ -638,44 +650,47 @@ namespace ElbeTix
                             SetPicVisible(false, pictureBox5);
                             SetPicVisible(false, panelSQLConfig_Pic_AuditorRight);
                             SetPicVisible(true, panelSQLConfig_Pic_AuditorWrong);
-                            this.RCSQLDBAuditName.Focus();
+                            RunOnUI(delegate { this.RCSQLDBAuditName.Focus(); });
                             return;
                         }
                     }
                     else
                     {
-                        if (RCSQLDBAuditUser.Enabled && RCSQLDBAuditUser.Text != "")
+                        if (userEnabled && userText != "")
                         {
 
 
-                            if (RCSQLDBAuditUser.Text.ToString().IndexOf('\\') < 0)
+                            if (userText.IndexOf('\\') < 0)
                             {
-                                ErrorForm errform = new ErrorForm();
-                                errform.ErrorForm_LB_ErrorMessage.Text = (string)rm.GetString("L0126", culture);
-                                errform.ShowDialog();
-                                this.RCSQLDBAuditUser.Focus();
+                                RunOnUI(delegate
+                                {
+                                    ErrorForm errform = new ErrorForm();
+                                    errform.ErrorForm_LB_ErrorMessage.Text = (string)rm.GetString("L0126", culture);
+                                    errform.ShowDialog(this);
+                                    this.RCSQLDBAuditUser.Focus();
+                                });
                                 return;
                             }
                             else
                             {
-                                String[] Tmpstr = RCSQLDBAuditUser.Text.ToString().Split('\\');
+                                String[] Tmpstr = userText.Split('\\');
                                 String domain = Tmpstr[0];
                                 String user = Tmpstr[1];
-                                String pass = RCSQLDBAuditPassword.Text.ToString();
-                                String tmpAhost = RCSQLDBAuditHost.Text.ToString();
-                                if (RCSQLDBAuditHost.Text.IndexOf(":") != -1)
+                                String pass = passText;
+                                String tmpAhost = hostText;
+                                if (hostText.IndexOf(":") != -1)
                                 {
 
-                                    if (RCSQLDBAuditHost.Text.IndexOf("\\") != -1)
+                                    if (hostText.IndexOf("\\") != -1)
                                     {
-                                        tmpAhost = RCSQLDBAuditHost.Text.Substring(0, RCSQLDBAuditHost.Text.IndexOf(":")) + "\\" + RCSQLDBAuditHost.Text.Substring(RCSQLDBAuditHost.Text.IndexOf("\\") + 1);
+                                        tmpAhost = hostText.Substring(0, hostText.IndexOf(":")) + "\\" + hostText.Substring(hostText.IndexOf("\\") + 1);
                                     }
                                     else
                                     {
-                                        tmpAhost = RCSQLDBAuditHost.Text.Substring(0, RCSQLDBAuditHost.Text.IndexOf(":"));
+                                        tmpAhost = hostText.Substring(0, hostText.IndexOf(":"));
                                     }
                                 }
-                                if (AveSQL.SQLcheck(tmpAhost, RCSQLDBAuditName.Text, user, domain, pass, ServerInstallation.mylog))
+                                if (AveSQL.SQLcheck(tmpAhost, nameText, user, domain, pass, ServerInstallation.mylog))
                                 {
                                     SetPicVisible(false, pictureBox5);
                                     SetPicVisible(true, panelSQLConfig_Pic_AuditorRight);
@@ -687,7 +702,7 @@ namespace ElbeTix
                                     SetPicVisible(false, pictureBox5);
                                     SetPicVisible(false, panelSQLConfig_Pic_AuditorRight);
                                     SetPicVisible(true, panelSQLConfig_Pic_AuditorWrong);
-                                    this.RCSQLDBAuditName.Focus();
+                                    RunOnUI(delegate { this.RCSQLDBAuditName.Focus(); });
                                     return;
                                 }
 
@@ -700,19 +715,19 @@ namespace ElbeTix
                 }
                 else
                 {
-                    String tmpAhost = RCSQLDBAuditHost.Text.ToString();
-                    if (RCSQLDBAuditHost.Text.IndexOf(":") != -1)
+                    String tmpAhost = hostText;
+                    if (hostText.IndexOf(":") != -1)
                     {
-                        if (RCSQLDBAuditHost.Text.IndexOf("\\") != -1)
+                        if (hostText.IndexOf("\\") != -1)
                         {
-                            tmpAhost = RCSQLDBAuditHost.Text.Substring(0, RCSQLDBAuditHost.Text.IndexOf(":")) + "\\" + RCSQLDBAuditHost.Text.Substring(RCSQLDBAuditHost.Text.IndexOf("\\") + 1);
+                            tmpAhost = hostText.Substring(0, hostText.IndexOf(":")) + "\\" + hostText.Substring(hostText.IndexOf("\\") + 1);
                         }
                         else
                         {
-                            tmpAhost = RCSQLDBAuditHost.Text.Substring(0, RCSQLDBAuditHost.Text.IndexOf(":"));
+                            tmpAhost = hostText.Substring(0, hostText.IndexOf(":"));
                         }
                     }
-                    if (AveSQL.SQLcheck(tmpAhost, RCSQLDBAuditName.Text, RCSQLDBAuditUser.Text, RCSQLDBAuditPassword.Text, ServerInstallation.mylog))
+                    if (AveSQL.SQLcheck(tmpAhost, nameText, userText, passText, ServerInstallation.mylog))
                     {
                         SetPicVisible(false, pictureBox5);
                         SetPicVisible(true, panelSQLConfig_Pic_AuditorRight);
@@ -723,7 +738,7 @@ namespace ElbeTix
                         SetPicVisible(false, pictureBox5);
                         SetPicVisible(false, panelSQLConfig_Pic_AuditorRight);
                         SetPicVisible(true, panelSQLConfig_Pic_AuditorWrong);
-                        this.RCSQLDBAuditName.Focus();
+                        RunOnUI(delegate { this.RCSQLDBAuditName.Focus(); });
                         return;
                     }
 
@@ -737,9 +752,12 @@ namespace ElbeTix
                 SetPicVisible(true, panelSQLConfig_Pic_AuditorWrong);
                 try
                 {
-                    ErrorForm errorform = new ErrorForm();
-                    errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
-                    errorform.ShowDialog();
+                    RunOnUI(delegate
+                    {
+                        ErrorForm errorform = new ErrorForm();
+                        errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
+                        errorform.ShowDialog(this);
+                    });
                 }
                 catch { }
             }
@@ -752,9 +770,12 @@ namespace ElbeTix
                 SetPicVisible(true, panelSQLConfig_Pic_AuditorWrong);
                 try
                 {
-                    ErrorForm errorform = new ErrorForm();
-                    errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
-                    errorform.ShowDialog();
+                    RunOnUI(delegate
+                    {
+                        ErrorForm errorform = new ErrorForm();
+                        errorform.ErrorForm_LB_ErrorMessage.Text = a.Message;
+                        errorform.ShowDialog(this);
+                    });
                 }
                 catch { }
 
