@@ -29,10 +29,12 @@
 #define ERROR_LOGON_FAILURE 1326
 #define CREATE_NEW_CONSOLE 0x10
 
-/* The layout the parts declare: ten 32-bit fields. */
+/* Windows' layout: the addresses and the processor mask are pointer-sized. */
 typedef struct {
-    uint32_t dwOemId, dwPageSize, lpMinimumApplicationAddress, lpMaximumApplicationAddress, dwActiveProcessorMask,
-             dwNumberOfProcessors, dwProcessorType, dwAllocationGranularity, dwProcessorLevel, dwProcessorRevision;
+    uint32_t dwOemId, dwPageSize;
+    uintptr_t lpMinimumApplicationAddress, lpMaximumApplicationAddress, dwActiveProcessorMask;
+    uint32_t dwNumberOfProcessors, dwProcessorType, dwAllocationGranularity;
+    uint16_t wProcessorLevel, wProcessorRevision;
 } SYSTEM_INFO;
 
 typedef struct { void *hProcess, *hThread; uint32_t dwProcessId, dwThreadId; } PROCESS_INFORMATION;
@@ -62,11 +64,11 @@ void GetSystemInfo(SYSTEM_INFO *info)
     else if (arch && strcasecmp(arch, "ARM64") == 0) { info->dwOemId = 12; info->dwProcessorType = 0; }
     info->dwPageSize = (uint32_t)sysconf(_SC_PAGESIZE);
     info->lpMinimumApplicationAddress = 0x10000;
-    info->lpMaximumApplicationAddress = 0x7FFEFFFF;
+    info->lpMaximumApplicationAddress = sizeof(void *) == 8 ? 0x7FFFFFFEFFFF : 0x7FFEFFFF;
     info->dwNumberOfProcessors = (uint32_t)(cpus > 0 ? cpus : 1);
-    info->dwActiveProcessorMask = info->dwNumberOfProcessors >= 32 ? 0xFFFFFFFFu : (1u << info->dwNumberOfProcessors) - 1;
+    info->dwActiveProcessorMask = info->dwNumberOfProcessors >= 8 * sizeof(uintptr_t) ? ~(uintptr_t)0 : ((uintptr_t)1 << info->dwNumberOfProcessors) - 1;
     info->dwAllocationGranularity = 0x10000;
-    info->dwProcessorLevel = 6;
+    info->wProcessorLevel = 6;
 }
 
 uint32_t GetGuiResources(void *process, uint32_t flags)

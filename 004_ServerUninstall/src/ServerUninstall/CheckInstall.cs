@@ -69,9 +69,9 @@ namespace ServerUninstall
 		{
 			public uint dwOemId;
 			public uint dwPageSize;
-			public uint lpMinimumApplicationAddress;
-			public uint lpMaximumApplicationAddress;
-			public uint dwActiveProcessorMask;
+			public UIntPtr lpMinimumApplicationAddress;
+			public UIntPtr lpMaximumApplicationAddress;
+			public UIntPtr dwActiveProcessorMask;
 			public uint dwNumberOfProcessors;
 			public uint dwProcessorType;
 			public uint dwAllocationGranularity;
