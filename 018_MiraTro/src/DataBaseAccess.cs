@@ -28,7 +28,7 @@ namespace MiraTro
             conn.ConnectionString = "Data Source=" + dbFile;
             conn.Open();
             }catch (Exception ex){
-                LogHelper.LogToFile(JallaZa.Error, "DataBaseAccess.connectDatabase", ex.Message);
+                LogHelper.LogToFile(LogSeverity.Error, "DataBaseAccess.connectDatabase", ex.Message);
                 // The failure is logged first and then passed on, so the caller still sees the
                 // exception.
                 throw ex;
@@ -43,7 +43,7 @@ namespace MiraTro
             if (conn != null)
             {
                 conn.Close();
-                LogHelper.LogToFile(JallaZa.Info, "DataBaseAccess.closeDatabase", "Close database successfully.");
+                LogHelper.LogToFile(LogSeverity.Info, "DataBaseAccess.closeDatabase", "Close database successfully.");
             }
 
         }
@@ -93,7 +93,7 @@ namespace MiraTro
                 }
             }
             }catch(Exception ex){
-                LogHelper.LogToFile(JallaZa.Error, "DataBaseAccess.queryTotalCount", ex.Message);
+                LogHelper.LogToFile(LogSeverity.Error, "DataBaseAccess.queryTotalCount", ex.Message);
                 // -1 means the query failed. Callers must tell it apart from a real count of 0.
                 return -1;
             }

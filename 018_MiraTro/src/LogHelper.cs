@@ -28,7 +28,7 @@ namespace MiraTro
         /// <param name="severity">日志级别</param>
         /// <param name="prifix">日志来源</param>
         /// <param name="msg">日志内容</param>
-        public static bool LogToFile(JallaZa severity, string prifix, string msg)
+        public static bool LogToFile(LogSeverity severity, string prifix, string msg)
         {
             try
             {
@@ -46,19 +46,19 @@ namespace MiraTro
                 StringBuilder logHeader = new StringBuilder();
                 switch (severity)
                 {
-                    case JallaZa.Error:
+                    case LogSeverity.Error:
                         logHeader.Append("Error\t");
                         break;
 
-                    case JallaZa.Warn:
+                    case LogSeverity.Warn:
                         logHeader.Append("Warn\t");
                         break;
 
-                    case JallaZa.Info:
+                    case LogSeverity.Info:
                         logHeader.Append("Info\t");
                         break;
 
-                    case JallaZa.Debug:
+                    case LogSeverity.Debug:
                         logHeader.Append("Debug\t");
                         break;
                 }

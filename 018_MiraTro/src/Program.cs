@@ -23,7 +23,7 @@ namespace MiraTro
 	/// </summary>
 	public static void init(){
 		if(!File.Exists(Constants.CONFIG_FILE_PATH)){
-			LogHelper.LogToFile(JallaZa.Warn,"","Can not find configuration file, use default.");
+			LogHelper.LogToFile(LogSeverity.Warn,"","Can not find configuration file, use default.");
 			return;
 		}
 		using (StreamReader sr = File.OpenText(Constants.CONFIG_FILE_PATH))
@@ -34,7 +34,7 @@ namespace MiraTro
                 	{
                     		keyValues = input.Split("=".ToCharArray());
                     		max_num_persheet = Convert.ToInt32(keyValues[1]);
-                    		LogHelper.LogToFile(JallaZa.Debug, "", keyValues[1]);
+                    		LogHelper.LogToFile(LogSeverity.Debug, "", keyValues[1]);
 			}
 		}
 	} 

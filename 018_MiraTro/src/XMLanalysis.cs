@@ -17,7 +17,7 @@ namespace MiraTro
         public static MiraTro.dtos.SiteUsageDto analysisSiteUsage(string xml)
         {
             if (xml == null) {
-                LogHelper.LogToFile(JallaZa.Warn,"XMLanalysis.analysisSiteUsage","XML is null");
+                LogHelper.LogToFile(LogSeverity.Warn,"XMLanalysis.analysisSiteUsage","XML is null");
                 return null;
             }
             MiraTro.dtos.SiteUsageDto sud = new MiraTro.dtos.SiteUsageDto();

@@ -3,7 +3,7 @@ namespace ElbeTix
     /// <summary>
     /// Severity of each log
     /// </summary>
-    public enum JallaZa
+    public enum LogSeverity
     {
         Error,
         Warn,

@@ -3,7 +3,7 @@ namespace ServerUninstall
     /// <summary>
     /// Lower values are more severe; Error is 0, Debug is 3.
     /// </summary>
-    public enum JallaZa
+    public enum LogSeverity
     {
         Error = 0,
         Warn = 1,

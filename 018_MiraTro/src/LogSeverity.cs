@@ -3,7 +3,7 @@ namespace MiraTro
     /// <summary>
     /// Simple log severity enum.
     /// </summary>
-    public enum JallaZa
+    public enum LogSeverity
     {
         /// <summary>
         /// Members take 0 to 3 in declared order, so reordering changes their numeric values.

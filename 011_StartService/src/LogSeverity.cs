@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 namespace StartService
 {
-    public enum JallaZa
+    public enum LogSeverity
     {
         /// <summary>
         /// Members take 0 to 3 in declared order, so reordering them changes their numeric values.
