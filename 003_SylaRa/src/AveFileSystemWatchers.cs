@@ -25,7 +25,7 @@ namespace SylaRa
     /// Waits on one thread per remote IP for the result file to be created in that host's share,
     /// then records the outcome and raises TaskFinished.
     /// </summary>
-    internal class AlteNia
+    internal class AveFileSystemWatchers
     {
         private Dictionary<String,Thread> mWatchers = new Dictionary<string,Thread>();
         private Dictionary<String,RemoteProcedureResult> mSucceeded = new Dictionary<string,RemoteProcedureResult>();
