@@ -29,7 +29,7 @@ namespace ElbeTix
         /// <summary>
         /// myLog represents log
         /// </summary>
-        public static EvtaBex myLog = EvtaBex.GetInstance(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+        public static EventLogger myLog = EventLogger.GetInstance(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
         /// objLock is the lock shared by the uninstall threads
         /// </summary>

@@ -11,7 +11,7 @@ namespace ElbeTix
         /// True when the product key Software\series\product exists and holds the install path
         /// ("path", which GetParameter.installpath reads). Errors are logged and give false.
         /// </summary>
-        public static bool JudgeHasProduct(string series, string product, EvtaBex log)
+        public static bool JudgeHasProduct(string series, string product, EventLogger log)
         {
             try
             {

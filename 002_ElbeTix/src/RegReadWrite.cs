@@ -10,7 +10,7 @@ namespace ElbeTix
 {
     public class RegReadWrite
     {
-        public void deleteShortCut(EvtaBex mylog)
+        public void deleteShortCut(EventLogger mylog)
         {
             try
             {
@@ -45,7 +45,7 @@ namespace ElbeTix
         /// <summary>
         /// Delete the useful registry entries
         /// </summary>
-        public void DeleteRegedit(EvtaBex mylog)
+        public void DeleteRegedit(EventLogger mylog)
         {
             // These reads sit outside the try, so their exceptions reach the caller.
             Microsoft.Win32.RegistryKey local = Microsoft.Win32.Registry.LocalMachine;

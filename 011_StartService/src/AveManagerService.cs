@@ -10,7 +10,7 @@ namespace StartService
         /// Starts the service with this display name and waits until it runs. True when it is running; a missing
         /// service or a failed start is logged and gives false.
         /// </summary>
-        public bool StartService(string displayName, EvtaBex log)
+        public bool StartService(string displayName, EventLogger log)
         {
             try
             {

@@ -23,7 +23,7 @@ namespace StartService
         /// Resolved once in the static initializer, where GetCurrentMethod returns FrmMain's type
         /// initializer, so the logger is keyed to FrmMain.
         /// </summary>
-        public static EvtaBex myLog = EvtaBex.GetInstance(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+        public static EventLogger myLog = EventLogger.GetInstance(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
         /// Manual-reset and initially unsignaled. After Set it stays signaled until the next Reset,
         /// so every waiter is released, not just one.

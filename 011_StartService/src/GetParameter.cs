@@ -379,7 +379,7 @@ namespace StartService
         /// Returns null when the file cannot be loaded. The failure is logged through FrmMain.myLog
         /// with message L0006.
         /// </summary>
-        public static XmlNode Readdocave(EvtaBex mylog)
+        public static XmlNode Readdocave(EventLogger mylog)
         {
             XmlNode root = null; 
             try

@@ -27,7 +27,7 @@ namespace restart_services
         private static readonly TimeSpan WaitTime = TimeSpan.FromMinutes(3);
 
         private ResourceManager rm;
-        private EvtaBex log = EvtaBex.GetInstance(typeof(restartService));
+        private EventLogger log = EventLogger.GetInstance(typeof(restartService));
         private Label restartService_LB_Title;
         private Label[] serviceLabels = new Label[ServiceNames.Length];
         private Label[] stateLabels = new Label[ServiceNames.Length];

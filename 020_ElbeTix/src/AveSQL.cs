@@ -32,7 +32,7 @@ namespace ElbeTix
         /// <summary>
         /// True when the database exists on the server (integrated security).
         /// </summary>
-        public static bool SQLcheck(string host, string database, EvtaBex log)
+        public static bool SQLcheck(string host, string database, EventLogger log)
         {
             return DatabaseExists(Connection(host, null, null), database, log);
         }
@@ -40,7 +40,7 @@ namespace ElbeTix
         /// <summary>
         /// True when the database exists on the server (the Windows account domain\user).
         /// </summary>
-        public static bool SQLcheck(string host, string database, string user, string domain, string password, EvtaBex log)
+        public static bool SQLcheck(string host, string database, string user, string domain, string password, EventLogger log)
         {
             using (Impersonate(user, domain, password))
             {
@@ -51,7 +51,7 @@ namespace ElbeTix
         /// <summary>
         /// True when the database exists on the server (a SQL Server login).
         /// </summary>
-        public static bool SQLcheck(string host, string database, string sqlUser, string sqlPassword, EvtaBex log)
+        public static bool SQLcheck(string host, string database, string sqlUser, string sqlPassword, EventLogger log)
         {
             return DatabaseExists(Connection(host, sqlUser, sqlPassword), database, log);
         }
@@ -59,7 +59,7 @@ namespace ElbeTix
         /// <summary>
         /// The server's name: "machine\instance" for a named instance, else "machine:port" (integrated security).
         /// </summary>
-        public static string GetSQLAliasName(string host, EvtaBex log)
+        public static string GetSQLAliasName(string host, EventLogger log)
         {
             return ServerName(Connection(host, null, null), log);
         }
@@ -67,7 +67,7 @@ namespace ElbeTix
         /// <summary>
         /// The server's name, connecting with the Windows account domain\user.
         /// </summary>
-        public static string GetSQLAliasName(string host, string domain, string user, string password, EvtaBex log)
+        public static string GetSQLAliasName(string host, string domain, string user, string password, EventLogger log)
         {
             using (Impersonate(user, domain, password))
             {
@@ -78,7 +78,7 @@ namespace ElbeTix
         /// <summary>
         /// The server's name, connecting with a SQL Server login.
         /// </summary>
-        public static string GetSQLAliasName(string host, string sqlUser, string sqlPassword, EvtaBex log)
+        public static string GetSQLAliasName(string host, string sqlUser, string sqlPassword, EventLogger log)
         {
             return ServerName(Connection(host, sqlUser, sqlPassword), log);
         }
@@ -122,7 +122,7 @@ namespace ElbeTix
             return new WindowsIdentity(duplicate).Impersonate();
         }
 
-        private static bool DatabaseExists(string connectionString, string database, EvtaBex log)
+        private static bool DatabaseExists(string connectionString, string database, EventLogger log)
         {
             using (SqlConnection connection = new SqlConnection(connectionString))
             {
@@ -135,7 +135,7 @@ namespace ElbeTix
             }
         }
 
-        private static string ServerName(string connectionString, EvtaBex log)
+        private static string ServerName(string connectionString, EventLogger log)
         {
             using (SqlConnection connection = new SqlConnection(connectionString))
             {

@@ -417,8 +417,8 @@ namespace ElbeTix
         }
     }
 
-    #region EvtaBex.cs
-    public class EvtaBex
+    #region EventLogger.cs
+    public class EventLogger
     {
         // Windows Event Log只能存储32K的数据量
         private const int MAX_MSG_LENGTH = 32766;
@@ -440,7 +440,7 @@ namespace ElbeTix
         private static bool bSingleton = false;
         private static string mCIID = string.Empty;
 
-        static EvtaBex()
+        static EventLogger()
         {
             try
             {
@@ -482,13 +482,13 @@ namespace ElbeTix
         /// Shared instance for singleton mode. The static initializer creates it before the static
         /// constructor body runs, and it has no prefix until SetPrefix is called.
         /// </summary>
-        private static readonly EvtaBex sSingleInstance = new EvtaBex();
+        private static readonly EventLogger sSingleInstance = new EventLogger();
         private static string agentversion = string.Empty;
         private static string historyversion = string.Empty;
 
-        private EvtaBex() { }
+        private EventLogger() { }
 
-        private EvtaBex(System.Type type)
+        private EventLogger(System.Type type)
         {
             prefix = GetPrefix(type);
             prefix = prefix + "\t[manager version=" + GetPackageVersion() + "]";
@@ -499,7 +499,7 @@ namespace ElbeTix
         /// </summary>
         /// <param name="type">日志记录者所代表的类</param>
         /// <returns>日志记录器</returns>
-        public static EvtaBex GetInstance(System.Type type)
+        public static EventLogger GetInstance(System.Type type)
         {
             try
             {
@@ -512,7 +512,7 @@ namespace ElbeTix
                     return sSingleInstance;
                 }
                 else
-                return new EvtaBex(type);
+                return new EventLogger(type);
             }
             catch (System.Exception)
             {
@@ -524,7 +524,7 @@ namespace ElbeTix
         /// </summary>
         public static void EnableSingleton()
         {
-            EvtaBex.bSingleton = true;
+            EventLogger.bSingleton = true;
         }
         /// <summary>
         /// 设置头文件
@@ -941,7 +941,7 @@ namespace ElbeTix
             // calls. Turning it off leaves singleton mode on.
             if (enable == true)
             {
-                //当需要写文档日志的时候，默认为此日志记录在EvtaBex单实例中
+                //当需要写文档日志的时候，默认为此日志记录在EventLogger单实例中
                 EnableSingleton();
             }
             m_LogToLogFile = enable;

@@ -153,7 +153,7 @@ namespace ElbeTix
         /// </summary>
         /// <param name="mylog">log日志文件</param>
         /// <returns></returns>
-        public static string GetLocalIP(EvtaBex mylog)
+        public static string GetLocalIP(EventLogger mylog)
         {
             try
             {

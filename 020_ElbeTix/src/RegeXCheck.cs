@@ -131,7 +131,7 @@ namespace ElbeTix
 			bool test = Regex.IsMatch(path, pattern);
 			return test;
 		}
-		public static bool CheckLocalhost(string hostname, EvtaBex mylog)
+		public static bool CheckLocalhost(string hostname, EventLogger mylog)
 		{
 			try
 			{

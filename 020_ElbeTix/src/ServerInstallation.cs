@@ -69,7 +69,7 @@ namespace ElbeTix
         public static System.Xml.XmlElement root;
         public static string NorreZoDBServer;
         public static System.Xml.XmlElement Parameter;
-        public static EvtaBex mylog = EvtaBex.GetInstance(MethodInfo.GetCurrentMethod().DeclaringType);
+        public static EventLogger mylog = EventLogger.GetInstance(MethodInfo.GetCurrentMethod().DeclaringType);
 
         public static string WasCEService = "";
         public static string JobService = "";

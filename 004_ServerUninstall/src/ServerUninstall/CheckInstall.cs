@@ -182,7 +182,7 @@ namespace ServerUninstall
 		/// True only when the product key exists and holds an "installpath" value; a key without it
 		/// counts as not installed. Errors are logged and give false.
 		/// </summary>
-		public static Boolean JudgeHasProduct(string ProductSeriName, string ProductName, EvtaBex mylog)
+		public static Boolean JudgeHasProduct(string ProductSeriName, string ProductName, EventLogger mylog)
 		{
 
 			Boolean flag = false;

@@ -57,7 +57,7 @@ namespace ServerUninstall
         /// machine: a 16-byte header ('P', the length in bytes 4-7) and a request of type 211, over
         /// the socket mode ssl names (NorreZo/0, NorreZoSSL/1, UserSSL/2). No answer is read.
         /// </summary>
-        public static void SendMessageForControl(string host, string port, string ssl, bool search, bool media, bool web, bool audit, bool report, EvtaBex mylog)
+        public static void SendMessageForControl(string host, string port, string ssl, bool search, bool media, bool web, bool audit, bool report, EventLogger mylog)
         {
             string request = "<Request type=\"211\"><UninstallService host=\"" + Environment.MachineName + "\" search=\"" + search +
                 "\" media=\"" + media + "\" web=\"" + web + "\" audit=\"" + audit + "\" report=\"" + report + "\"/></Request>";

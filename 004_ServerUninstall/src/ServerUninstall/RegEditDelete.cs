@@ -14,7 +14,7 @@ namespace ServerUninstall
         /// The TSM API runtime NorreZoTsmSetup copied into the system folder (SysWow64 on x64) and
         /// the api folder it moved into the install path.
         /// </summary>
-        public static void deleteTsmFiles(EvtaBex mylog)
+        public static void deleteTsmFiles(EventLogger mylog)
         {
             string folder = CheckInstall.JudgeX64() ? CheckInstall.getSystemDirectoryPathX64() : CheckInstall.getSystemDirectoryPath();
             foreach (string dll in new string[] { "adsmv3.dll", "dsmntapi.dll", "tsmapi.dll", "tsmutil1.dll" })
@@ -31,7 +31,7 @@ namespace ServerUninstall
         /// The Start menu folder of the manager tools; the whole product folder when the agent
         /// tools are not there.
         /// </summary>
-        public static void deleteShortCut(EvtaBex mylog)
+        public static void deleteShortCut(EventLogger mylog)
         {
             RegistryKey folders = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders");
             string product = folders.GetValue("Common Programs").ToString() + "\\RalmeNo NorreZo v5\\";
@@ -51,7 +51,7 @@ namespace ServerUninstall
         /// <summary>
         /// The product key HKLM\Software\&lt;key&gt; and its Uninstall entry.
         /// </summary>
-        public static void DeleteRegedit(string key, string uninstallEntry, EvtaBex mylog)
+        public static void DeleteRegedit(string key, string uninstallEntry, EventLogger mylog)
         {
             try
             {

@@ -30,8 +30,8 @@ namespace ServerUninstall
 		/// A null culture makes every GetString use the current UI culture.
 		/// </summary>
 		public static System.Globalization.CultureInfo culture = null;
-		public static EvtaBex mylog =
-			EvtaBex.GetInstance(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
+		public static EventLogger mylog =
+			EventLogger.GetInstance(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
 		/// <summary>
 		/// Manual-reset and starts unsignalled. Uninstall waits on it, and UninstallService sets it
 		/// once services are stopped and the configuration saved.

@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace restart_services
 {
-    public class EvtaBex
+    public class EventLogger
     {
         /// <summary>
         /// Upper bound, in characters, of one entry written by WriteEntry.
@@ -34,7 +34,7 @@ namespace restart_services
         /// Static field initializers run before the static constructor, so this instance is built
         /// with no prefix until SetPrefix gives it one.
         /// </summary>
-        private static readonly EvtaBex sSingleInstance = new EvtaBex();
+        private static readonly EventLogger sSingleInstance = new EventLogger();
         private static string agentversion = String.Empty;
         private static string historyversion = String.Empty;
 
@@ -50,7 +50,7 @@ namespace restart_services
         /// the log-file flag stays off. If the event log cannot be opened, the error only goes to
         /// the console and mLog stays null.
         /// </summary>
-        static EvtaBex()
+        static EventLogger()
         {
             try
             {
@@ -79,9 +79,9 @@ namespace restart_services
 
         }
 
-        private EvtaBex() { }
+        private EventLogger() { }
 
-        private EvtaBex(Type type)
+        private EventLogger(Type type)
         {
             prefix = GetPrefix(type);
             prefix = prefix + "\t[manager version=" + GetPackageVersion() + "]";
@@ -93,7 +93,7 @@ namespace restart_services
         /// callers show the type of the latest caller. Returns null if building the prefix fails,
         /// e.g. when the executable has no file version and Trim throws.
         /// </summary>
-        public static EvtaBex GetInstance(Type type)
+        public static EventLogger GetInstance(Type type)
         {
             try
             {
@@ -104,7 +104,7 @@ namespace restart_services
                 }
                 else
                 {
-                    return new EvtaBex(type);
+                    return new EventLogger(type);
                 }
             }
             catch (Exception e)
