@@ -104,7 +104,10 @@ namespace ElbeTix
 
         private void panelSetupPath_BT_Change_Click(object sender, System.EventArgs e)
         {
-            this.folderBrowserDialog1.ShowDialog();
+            if (this.folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             // An empty path leaves the text box as it was.
             if (folderBrowserDialog1.SelectedPath != "")
             {
