@@ -9,6 +9,7 @@ using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using System.ServiceProcess;
 using System.Reflection;
@@ -4562,7 +4563,7 @@ namespace ElbeTix
                     (i.IndexOf(":") > 0 && i.IndexOf("ESTABLISHED") > 0))
                 {
                     string s = i.Substring(i.IndexOf(":"), 7);
-                    if (s.IndexOf(":" + port) >= 0)
+                    if (Regex.IsMatch(s, ":" + Regex.Escape(port) + "(?!\\d)"))
                     {
                         for (int j = 11010; j < 65536; j++)
                         {
