@@ -1642,63 +1642,63 @@ namespace ElbeTix
                             StreamReader sr = File.OpenText(paths + "\\ZeusAudit\\etc\\zeus-audit.properties");
                             try
                             {
-                            while ((Aline = sr.ReadLine()) != null)
-                            {
-                                string[] Alinenum = Aline.Split('=');
-                                if (Alinenum[0] == "sqlserver.aliasname")
+                                while ((Aline = sr.ReadLine()) != null)
                                 {
-                                    AuditAliasName = Alinenum[1];
-                                }
-                                if (Alinenum[0] == "sqlserver.url")
-                                {
-                                    if (Alinenum[1] != "jdbc:derby:config;create")
+                                    string[] Alinenum = Aline.Split('=');
+                                    if (Alinenum[0] == "sqlserver.aliasname")
                                     {
-                                        AuditDBbutton.Visible = true;
+                                        AuditAliasName = Alinenum[1];
                                     }
-                                    if (Alinenum[2].Split(':').Length > 3)
+                                    if (Alinenum[0] == "sqlserver.url")
                                     {
-                                        string HostName = Alinenum[2].Substring(0, Alinenum[2].IndexOf(";")).Replace("\\:", ":");
-                                        AuditInstanceName = Alinenum[4].Substring(0, Alinenum[4].IndexOf(";"));
-                                        if (AuditInstanceName != "")
+                                        if (Alinenum[1] != "jdbc:derby:config;create")
                                         {
-                                            AuditSQLHostName = HostName + "\\" + AuditInstanceName;
+                                            AuditDBbutton.Visible = true;
+                                        }
+                                        if (Alinenum[2].Split(':').Length > 3)
+                                        {
+                                            string HostName = Alinenum[2].Substring(0, Alinenum[2].IndexOf(";")).Replace("\\:", ":");
+                                            AuditInstanceName = Alinenum[4].Substring(0, Alinenum[4].IndexOf(";"));
+                                            if (AuditInstanceName != "")
+                                            {
+                                                AuditSQLHostName = HostName + "\\" + AuditInstanceName;
+                                            }
+                                            else
+                                            {
+                                                AuditSQLHostName = HostName;
+                                            }
+                                            AuditSQLDataName = Alinenum[3].Substring(0, Alinenum[3].IndexOf(";"));
+
+
                                         }
                                         else
                                         {
-                                            AuditSQLHostName = HostName;
+                                            string DBInformation = Alinenum[1].Substring(Alinenum[1].IndexOf("://") + 3);
+                                            string HostName = DBInformation.Substring(0, DBInformation.IndexOf(";"));
+                                            AuditInstanceName = Alinenum[3].Substring(0, Alinenum[3].IndexOf(";"));
+                                            if (AuditInstanceName != "")
+                                            {
+                                                AuditSQLHostName = HostName + "\\" + AuditInstanceName;
+                                            }
+                                            else
+                                            {
+                                                AuditSQLHostName = HostName;
+                                            }
+                                            AuditSQLDataName = Alinenum[2].Substring(0, Alinenum[2].IndexOf(";"));
                                         }
-                                        AuditSQLDataName = Alinenum[3].Substring(0, Alinenum[3].IndexOf(";"));
-
-
                                     }
-                                    else
+                                    if (Alinenum[0] == "sqlserver.username")
                                     {
-                                        string DBInformation = Alinenum[1].Substring(Alinenum[1].IndexOf("://") + 3);
-                                        string HostName = DBInformation.Substring(0, DBInformation.IndexOf(";"));
-                                        AuditInstanceName = Alinenum[3].Substring(0, Alinenum[3].IndexOf(";"));
-                                        if (AuditInstanceName != "")
-                                        {
-                                            AuditSQLHostName = HostName + "\\" + AuditInstanceName;
-                                        }
-                                        else
-                                        {
-                                            AuditSQLHostName = HostName;
-                                        }
-                                        AuditSQLDataName = Alinenum[2].Substring(0, Alinenum[2].IndexOf(";"));
+                                        AuditSQLDataUser = Alinenum[1];
+                                    }
+                                    if (Alinenum[0] == "sqlserver.password" && Alinenum[1] != "")
+                                    {
+                                        string pwd = Aline.Substring(Aline.IndexOf("=") + 1);
+                                        string password = pwd.Replace("\\=", "=");
+                                        CyvaZa getpassword = new CyvaZa();
+                                        AuditSQLDataPassword = getpassword.Decrypt(password);
                                     }
                                 }
-                                if (Alinenum[0] == "sqlserver.username")
-                                {
-                                    AuditSQLDataUser = Alinenum[1];
-                                }
-                                if (Alinenum[0] == "sqlserver.password" && Alinenum[1] != "")
-                                {
-                                    string pwd = Aline.Substring(Aline.IndexOf("=") + 1);
-                                    string password = pwd.Replace("\\=", "=");
-                                    CyvaZa getpassword = new CyvaZa();
-                                    AuditSQLDataPassword = getpassword.Decrypt(password);
-                                }
-                            }
                             }
                             finally
                             {
