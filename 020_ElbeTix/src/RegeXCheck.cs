@@ -9,6 +9,14 @@ namespace ElbeTix
 		public RegeXCheck()
 		{
 		}
+		/// <summary>
+		/// True when word holds port after a colon as a whole number: ":80" is in ":80  " but not in
+		/// ":8080 ".
+		/// </summary>
+		internal static bool NamesPort(string word, string port)
+		{
+			return Regex.IsMatch(word, ":" + Regex.Escape(port) + "(?!\\d)");
+		}
 		public static bool CheckIPAddress(string textbox)
 		{
 			if (!RegeXCheck.IsNum(textbox))
@@ -71,7 +79,7 @@ namespace ElbeTix
 					// Seven characters from the first colon cover the local port on an IPv4 line,
 					// for example ":1433  ".
 					string word = text.Substring(text.IndexOf(":"), 7);
-					bool flag2 = Regex.IsMatch(word, ":" + Regex.Escape(port) + "(?!\\d)");
+					bool flag2 = RegeXCheck.NamesPort(word, port);
 					if (flag2)
 					{
 						checkword = port;
@@ -82,7 +90,7 @@ namespace ElbeTix
 				if (flag3)
 				{
 					string word = text.Substring(text.IndexOf(":"), 7);
-					bool flag4 = Regex.IsMatch(word, ":" + Regex.Escape(port) + "(?!\\d)");
+					bool flag4 = RegeXCheck.NamesPort(word, port);
 					if (flag4)
 					{
 						checkword = port;

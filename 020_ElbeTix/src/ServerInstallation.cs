@@ -9,7 +9,6 @@ using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Xml;
 using System.ServiceProcess;
 using System.Reflection;
@@ -4563,7 +4562,7 @@ namespace ElbeTix
                     (i.IndexOf(":") > 0 && i.IndexOf("ESTABLISHED") > 0))
                 {
                     string s = i.Substring(i.IndexOf(":"), 7);
-                    if (Regex.IsMatch(s, ":" + Regex.Escape(port) + "(?!\\d)"))
+                    if (RegeXCheck.NamesPort(s, port))
                     {
                         for (int j = 11010; j < 65536; j++)
                         {
