@@ -43,9 +43,9 @@ namespace ElbeTix
                 // the final save below keeps that state. If an exception reaches the outer catch
                 // first, no result.xml exists, because the old one was already deleted.
                 xDoc.LoadXml("<RemoteInstall error=\"false\" errMessage=\"\"/>");
-                // The preserved list must be built before DeleteFiles runs. If file.ini is missing
-                // or unreadable, the list is empty and every file under the install path is
-                // deleted.
+                // The preserved list must be built before DeleteFiles runs. If file.ini is missing,
+                // the list is empty and every file under the install path is deleted; if it cannot
+                // be read, the error goes to result.xml and nothing is uninstalled.
                 GetFileCollection();
                 
                 // The add-on uninstaller runs from the bin folder, so it has to finish before
@@ -416,8 +416,11 @@ namespace ElbeTix
                     strRead.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                mylog.WriteEntry("Failed to read the preserved file list.Reason: " + e.ToString(), EventLogEntryType.Error);
+                SaveErrortoResult("Failed to read the preserved file list.Reason: " + e.Message);
+                throw;
             }
         }
         /// <summary>
