@@ -1277,6 +1277,12 @@ namespace ElbeTix
             catch (System.Exception ex)
             {
                 myLog.Error(log.GetString("L0019", culture), ex);
+                // Without the whole keep list the uninstall would delete kept files, so the
+                // window is closed as when the product is not installed.
+                errorForm = new ErrorForm();
+                errorForm.ErrorForm_LB_ErrorMessage.Text = "Can't read the list of files to keep, so nothing is uninstalled.";
+                errorForm.ShowDialog();
+                Dispose();
             }
         }
         /// <summary>
