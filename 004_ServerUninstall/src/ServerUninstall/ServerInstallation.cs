@@ -1406,8 +1406,8 @@ namespace ServerUninstall
             {
                 string filepath = GetParameter.installpath();
                 string filedat = filepath + "Uninstall\\file.ini";
-                // If file.ini is missing or reading fails, the list stays empty. Then nothing
-                // under the install path is kept except files named file.ini.
+                // If file.ini is missing, the list stays empty. Then nothing under the install
+                // path is kept except files named file.ini. A read failure goes to the caller.
                 if (File.Exists(filedat))
                 {
                     string message = string.Empty;
@@ -1432,6 +1432,7 @@ namespace ServerUninstall
             }
             catch (Exception)
             {
+                throw;
             }
         }
         /// <summary>
